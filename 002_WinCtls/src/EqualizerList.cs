@@ -31,15 +31,16 @@ namespace WinCtls
         /// Native response routine. It receives the Peq array with its count, the Hlp array with
         /// its count, and a ref to the first element of the output buffer, so the buffer must hold
         /// at least `pixel` floats. InlitDrawParameters sizes every buffer passed here to _pixl.
-        /// The Cdecl convention and the entry name must match the native export.
+        /// The Cdecl convention and the entry name must match the native export: FilterY, the
+        /// export that takes the frequency span (FilterCurve itself spans a fixed 10 Hz..22 kHz).
         /// </summary>
-        [DllImport(@"gdi.dll", EntryPoint = "FilterCurve", CallingConvention = CallingConvention.Cdecl)]
+        [DllImport(@"gdi.dll", EntryPoint = "FilterY", CallingConvention = CallingConvention.Cdecl)]
         static extern void FilterCurve(Peq[] peq, int peq_size, Hlp[] hlp, int hlp_size, ref float y_Out, int pixel, float minHz, float maxHz);
         /// <summary>
         /// Same call shape as FilterCurve. DrawCurveList passes _yPhaseOutList as the output buffer
-        /// and calls this only when ShowPhase is on.
+        /// and calls this only when ShowPhase is on. Its export is FilterPhaseY.
         /// </summary>
-        [DllImport(@"gdi.dll", EntryPoint = "FilterPhaseCurve", CallingConvention = CallingConvention.Cdecl)]
+        [DllImport(@"gdi.dll", EntryPoint = "FilterPhaseY", CallingConvention = CallingConvention.Cdecl)]
         static extern void FilterPhaseCurve(Peq[] peq, int peq_size, Hlp[] hlp, int hlp_size, ref float y_Out, int pixel, float minHz, float maxHz);
         #endregion
         #region 结构

@@ -47,6 +47,7 @@ namespace WinCtls
         #region 构造
         public MyForm()
         {
+            InitializeComponent();
             // All nine tiles must exist before InitDefaultSkin runs, because that method sets
             // their sizes and positions.
             _topLeft = new PartBase();
