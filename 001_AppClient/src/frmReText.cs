@@ -9,7 +9,7 @@ namespace AppClient
     /// <summary>
     /// 软件任务栏名称修改
     /// </summary>
-    public partial class FrmReText : BaseForm
+    public partial class FrmReText : FormBase
     {
         public FrmReText()
         {
