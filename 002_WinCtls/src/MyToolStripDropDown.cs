@@ -3,14 +3,15 @@ using System.Windows.Forms;
 namespace WinCtls
 {
     /// <summary>
-    /// The drop-down list of MyComboBox, whose vertical scroll bar the combo box switches on.
+    /// The drop-down list of MyComboBox, whose vertical scroll flag the combo box sets.
     /// </summary>
     public class MyToolStripDropDown : ToolStripDropDown
     {
-        public new bool VScroll
-        {
-            get { return base.VScroll; }
-            set { base.VScroll = value; }
-        }
+        /// <summary>
+        /// Whether the list scrolls vertically. The flag is kept here and not handed to the base
+        /// control: on Windows that only sets a state bit too, and Mono's ScrollableControl throws
+        /// when it lays out scroll bars for a drop-down.
+        /// </summary>
+        public new bool VScroll { get; set; }
     }
 }
