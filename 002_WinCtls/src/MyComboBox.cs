@@ -85,6 +85,9 @@ namespace WinCtls
             InitEvents();
             this.BackColor = Color.Transparent;
             this.UpdateStyles();
+            // Auto-scaling for a font other than the designer's scales the text box after
+            // OnSizeChanged placed it, over the arrow; it is placed again.
+            PositionTextBox();
             // Captures the 118-pixel width set in InitializeComponent as the default drop-down
             // width.
             _itemWidth = this.Width;

@@ -50,6 +50,7 @@ namespace AppClient.Tests
                 int changes = 0;
                 combo.SelectIdChanged += delegate { changes++; };
 
+                Assert.True(combo.Box.Right <= combo.Arrow.Left);
                 combo.Press();
                 Assert.True(combo.List.Visible);
                 Assert.Equal(new[] { "Red", "Green", "Blue" }, Texts(combo.List));
