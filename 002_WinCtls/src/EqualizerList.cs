@@ -325,6 +325,10 @@ namespace WinCtls
             _textList.Add("LockGain", "Lock Gain");
             _textList.Add("LockFreq", "Lock Freq");
             InlitMenu();
+            // A graph that keeps its default size gets no OnSizeChanged, so it lays itself out here.
+            InlitDrawParameters();
+            InitiPeq(_peqCount, _showNum);
+            InitiHlp();
         }
         #region 公开属性
         public OprateType EqType
@@ -2230,7 +2234,7 @@ namespace WinCtls
                 {
                     if (!item.Rectangle.Contains(location))
                         continue;
-                    if (_selectedHlpItem.HorL != item.HorL)
+                    if (SelectedHlpItem.HorL != item.HorL)
                         continue;
                     _selectedHlpItem = item;
                     hlinside = true;

@@ -56,6 +56,10 @@ namespace WinCtls
             {
                 _colorList.Add(0, _mainCurveColor);
             }
+            // A graph that keeps its default size gets no OnSizeChanged, so it lays itself out here.
+            InlitDrawParameters();
+            InitiPeq(_peqCount, _showNum);
+            InitiHlp();
         }
 
         #region IText Support
