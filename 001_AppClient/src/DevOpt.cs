@@ -3,7 +3,6 @@
  * the text table and the settings. CCommon loads both from the files beside the program and saves
  * the settings back.
  */
-using System;
 using System.Data;
 using System.IO;
 using System.Xml.Serialization;
@@ -44,15 +43,17 @@ namespace DevOpt
     /// </summary>
     public static class CCommon
     {
+        private static readonly string ProgramFolder = Path.GetDirectoryName(typeof(CCommon).Assembly.Location);
+
         /// <summary>
         /// Settings file beside the program.
         /// </summary>
-        public static string SystemSetFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SystemSet.xml");
+        public static string SystemSetFile = Path.Combine(ProgramFolder, "SystemSet.xml");
 
         /// <summary>
         /// Text table file beside the program.
         /// </summary>
-        public static string TextFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TextTable.xml");
+        public static string TextFile = Path.Combine(ProgramFolder, "TextTable.xml");
 
         private static readonly XmlSerializer Serializer = new XmlSerializer(typeof(CSystemSet));
 

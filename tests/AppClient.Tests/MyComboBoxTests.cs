@@ -131,18 +131,12 @@ namespace AppClient.Tests
 
                 // The key messages that the window system sends to the focused box for an "a".
                 combo.Box.Focus();
-                Send(combo.Box, 0x0100, (int)Keys.A);
-                Send(combo.Box, 0x0102, 'a');
-                Send(combo.Box, 0x0101, (int)Keys.A);
+                Keyboard.Send(combo.Box, Keyboard.WM_KEYDOWN, (int)Keys.A);
+                Keyboard.Send(combo.Box, Keyboard.WM_CHAR, 'a');
+                Keyboard.Send(combo.Box, Keyboard.WM_KEYUP, (int)Keys.A);
                 Assert.Equal("a", combo.Text);
                 Assert.Equal(new[] { "down", "press", "text", "mytext", "up" }, seen);
             }
-        }
-
-        private static void Send(Control control, int msg, int wParam)
-        {
-            Message m = Message.Create(control.Handle, msg, (System.IntPtr)wParam, System.IntPtr.Zero);
-            typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { m });
         }
 
         private static string[] Texts(ToolStripDropDown list)
