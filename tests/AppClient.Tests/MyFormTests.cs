@@ -25,7 +25,7 @@ namespace AppClient.Tests
                 if (what == "up") OnMouseUp(e);
             }
 
-            public void Click(Rectangle rect)
+            public void ClickOn(Rectangle rect)
             {
                 Mouse("move", rect);
                 Mouse("down", rect);
@@ -46,18 +46,18 @@ namespace AppClient.Tests
                 Assert.Equal(new Padding(3, 30, 3, 5), form.Padding);
                 Assert.Equal(new Rectangle(420 - 39, -1, 39, 20), form.CloseButton);
 
-                form.Click(form.Mini);
+                form.ClickOn(form.Mini);
                 Assert.Equal(FormWindowState.Minimized, form.WindowState);
                 form.WindowState = FormWindowState.Normal;
 
-                form.Click(form.Max);
+                form.ClickOn(form.Max);
                 Assert.Equal(FormWindowState.Maximized, form.WindowState);
-                form.Click(form.Max);
+                form.ClickOn(form.Max);
                 Assert.Equal(FormWindowState.Normal, form.WindowState);
 
                 bool closed = false;
                 form.FormClosed += delegate { closed = true; };
-                form.Click(form.CloseButton);
+                form.ClickOn(form.CloseButton);
                 Assert.True(closed);
             }
         }
@@ -96,7 +96,7 @@ namespace AppClient.Tests
                 form.SysButton = ESysButton.Close;
                 form.Mouse("move", form.Mini);
                 Assert.Equal(EMouseState.Normal, form.MinState);
-                form.Click(form.Max);
+                form.ClickOn(form.Max);
                 Assert.Equal(FormWindowState.Normal, form.WindowState);
 
                 form.SysButton = ESysButton.Close_Mini;
