@@ -22,7 +22,7 @@ namespace AppClient
         /// </summary>
         public static string GetText(string code)
         {
-            DataRow[] dr = CSysMess.TextDt.Select("cname='" + code.Replace("'", "''") + "' and langid='" + CSysMess.SysLang.Replace("'", "''") + "'");
+            DataRow[] dr = CSysMess.TextDt.Select("cname='" + code.Replace("'", "''") + "' and langid='" + CSysMess.SysLang + "'");
             return dr.Length > 0 ? dr[0]["ctext"].ToString() : code;
         }
     }
