@@ -14,13 +14,11 @@ namespace WinCtls
     /// </summary>
     public abstract class ItemBase : IItem
     {
-        private bool _visible = true;
-
         public RectangleF Rectangle { get; set; }
         public string Name { get; set; }
         public string Text { get; set; }
         public Color BackColor { get; set; }
-        public bool Visible { get { return _visible; } set { _visible = value; } }
+        public bool Visible { get; set; } = true;
         public ControlState MouseState { get; set; }
         public bool IsSelect { get; set; }
     }
