@@ -1,7 +1,7 @@
 /*
  * Wraps one shared OLE DB connection so callers can run queries, scalar and update statements and
  * transactional batches without handling exceptions themselves. Every public operation first calls
- * SqlConnect, which creates the connection once and opens it if needed. Reader rows are then
+ * SqlConnect, which creates a missing connection and opens it if needed. Reader rows are then
  * copied into a DataTable: GetDataSchema builds the columns, with optional SelectBox and RowID
  * columns in front, and WirteData fills each row. Failures are caught, their message is stored for
  * ErrorMessage, and null or false is returned, while the busy state, use counter and last-use time
@@ -23,8 +23,8 @@ namespace WinCtls
     {
         /// <summary>
         /// Used only when a connection object is created, so changing it through
-        /// CurrentConnectString affects SqlConnect on its first call and every ReSqlConnect, but
-        /// not an already created connection.
+        /// CurrentConnectString affects the next connection that SqlConnect or ReSqlConnect
+        /// creates, but not an already created connection.
         /// </summary>
         string connectstring = "";
         /// <summary>
@@ -89,8 +89,8 @@ namespace WinCtls
             // Every call restarts the counter, so UseTimes counts only the operations since the
             // latest connect.
             usetime = 0;
-            // The object is created only on the first call and reused afterwards, whatever the
-            // connection string is by then.
+            // The object is created when there is none (first call, after Close or a failed
+            // connect) and reused otherwise, whatever the connection string is by then.
             if (sqlconn == null)
             {
                 sqlconn = new OleDbConnection(this.connectstring);
@@ -111,9 +111,10 @@ namespace WinCtls
             catch (Exception e)
             {
                 // Callers see false and must read ErrorMessage for the reason; the state drops
-                // back to Initialize.
+                // back to Initialize, and the next call builds a new connection.
                 this.ws = WorkStat.Initialize;
                 this.sqlconn.Dispose();
+                this.sqlconn = null;
                 this.sqlerr = e.Message;
                 this.lasttime = DateTime.Now;
                 return false;
@@ -129,10 +130,9 @@ namespace WinCtls
             {
                 this.ws = WorkStat.Initialize;
                 this.usetime = 0;
-                // Expects SqlConnect to have created a connection first; the old connection is
-                // closed and a new one is built from the current connection string, so a changed
-                // CurrentConnectString takes effect here.
-                this.sqlconn.Close();
+                // The old connection, if any, is closed and a new one is built from the current
+                // connection string, so a changed CurrentConnectString takes effect here.
+                if (this.sqlconn != null) this.sqlconn.Close();
                 this.sqlconn = new OleDbConnection(this.connectstring);
                 this.sqlconn.Open();
                 this.ws = WorkStat.Free;
@@ -145,7 +145,8 @@ namespace WinCtls
                 // Same failure handling as SqlConnect: Initialize state, message stored, false
                 // returned.
                 this.ws = WorkStat.Initialize;
-                this.sqlconn.Dispose();
+                if (this.sqlconn != null) this.sqlconn.Dispose();
+                this.sqlconn = null;
                 this.sqlerr = e.Message;
                 this.lasttime = DateTime.Now;
                 return false;
@@ -904,13 +905,16 @@ namespace WinCtls
                 // Each ExecSql call reconnects if needed and resets the use counter, which is why
                 // UseTimes ends at 2.
                 dt = ExecSql(sql[i], SelectBox);
+                // A failed statement makes the whole list fail, as ExecSql does: null, with the
+                // reason in ErrorMessage.
+                if (dt == null) { ds = null; break; }
                 // Tables are named dt0, dt1 and so on, so table i of the DataSet matches statement
                 // i of the list.
                 dt.TableName = "dt"+i.ToString();
                 ds.Tables.Add(dt);
             }
             this.usetime++;
-            // The caller's list is emptied after all statements have run.
+            // The caller's list is emptied whether or not every statement ran.
             sql.Clear();
             lasttime = DateTime.Now;
             return ds;
@@ -920,12 +924,13 @@ namespace WinCtls
         /// </summary>
         public void Close()
         {
-            // The connection object is kept, so ReSqlConnect can close it again and build a fresh
-            // one.
+            // The connection object is dropped, so the next operation or ReSqlConnect builds a
+            // fresh one.
             if (sqlconn != null)
             {
                 sqlconn.Close();
                 sqlconn.Dispose();
+                sqlconn = null;
             }
             this.ws = WorkStat.Initialize;
         }
@@ -967,7 +972,8 @@ namespace WinCtls
         {
             get
             {
-                // May be null before the first SqlConnect; commands run on this same object.
+                // Null before the first SqlConnect and after Close or a failed connect; commands
+                // run on this same object.
                 return this.sqlconn;
             }
         }

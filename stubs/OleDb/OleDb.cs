@@ -32,7 +32,13 @@ namespace System.Data.OleDb
 
         public void Close() { Inner.Close(); }
 
-        public void Dispose() { Inner.Dispose(); }
+        // As with OLE DB's own connection, a disposed one has lost its connection string and
+        // cannot be opened again.
+        public void Dispose()
+        {
+            Inner.Dispose();
+            Inner.ConnectionString = "";
+        }
 
         public OleDbTransaction BeginTransaction()
         {

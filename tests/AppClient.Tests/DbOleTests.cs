@@ -169,6 +169,10 @@ namespace AppClient.Tests
             Assert.True(_db.ReSqlConnect());
             Assert.Equal(WorkStat.Free, _db.WorkState);
             Assert.Equal(5, _db.ExecSql(AllRows).Rows.Count);
+
+            // A query after Close connects again by itself.
+            _db.Close();
+            Assert.Equal(5, _db.ExecSql(AllRows).Rows.Count);
         }
 
         [Fact]
@@ -188,6 +192,16 @@ namespace AppClient.Tests
             string value = "old";
             Assert.False(lost.OneExecSql("select 1", ref value));
             Assert.Equal("", value);
+
+            // Once the database can be reached, the same instance connects.
+            Directory.CreateDirectory(Path.GetDirectoryName(missing));
+            File.Copy(_file, missing);
+            Assert.Equal(5, lost.ExecSql(AllRows).Rows.Count);
+            lost.Close();
+
+            // A list with a failing query gives null, like ExecSql.
+            Assert.Null(_db.ExecSqlList(new List<string> { AllRows, "select nothing from nowhere" }));
+            Assert.NotEqual("", _db.ErrorMessage);
         }
 
         [Fact]
