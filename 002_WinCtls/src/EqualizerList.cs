@@ -1072,14 +1072,14 @@ namespace WinCtls
         public int ShowNum
         {
             get { return _showNum; }
-            // Values above PeqCount are reduced to it. Items whose EqIndex is at or above the
-            // result are hidden, and DrawCurveList passes the result as the band count, so hidden
-            // bands no longer shape any curve.
+            // Values above the number of band items are reduced to it. Items whose EqIndex is at
+            // or above the result are hidden, and DrawCurveList passes the result as the band
+            // count, so hidden bands no longer shape any curve.
             set
             {
-                if (value > _peqCount)//如果显示段数大于均衡总段数时，取均衡段数的值给显示段数
+                if (value > EqItems.Count)//如果显示段数大于均衡总段数时，取均衡段数的值给显示段数
                 {
-                    _showNum = _peqCount;
+                    _showNum = EqItems.Count;
                 }
                 else//否则显示段数为传进来的值
                 {
@@ -1087,7 +1087,7 @@ namespace WinCtls
                 }
                 if (EqItems.Count == 0)
                     return;
-                for (int i = 0; i < _peqCount; i++)
+                for (int i = 0; i < EqItems.Count; i++)
                 {
                     EqItem item = EqItems[i];
                     if (item.EqIndex >= _showNum)
@@ -1235,8 +1235,9 @@ namespace WinCtls
             float tickGainG = Math.Abs(_maxTickGain);
             float std = (this.TableHeight * tickGainG) / tickGainH;
             // Clearing drops the previous items together with their lock, selection and hover
-            // state.
+            // state, and CurrEqItem finds the new item at _currEqIndex.
             EqItems.Clear();
+            _currEqItem = null;
             for (int i = 0; i < peqCount; i++)
             {
                 float _x = _tableLeft + (float)(Math.Log10(20) - 1) * OffsetX + pStep * (i + 1) - _eqItemSize.Width / 2f;
@@ -1304,6 +1305,7 @@ namespace WinCtls
             float tickGainG = Math.Abs(_maxTickGain);
             float std = (this.TableHeight * tickGainG) / tickGainH;
             HlpItems.Clear();
+            _selectedHlpItem = null;
             // H/L items sit one band-item height below the gain-0 line, clear of the band markers.
             int _y = Convert.ToInt32(_tableTop + std - _hlpItemSize.Height / 2f + _eqItemSize.Height);
             int _x1 = Convert.ToInt32(_tableLeft + (float)(Math.Log10(20) - 1) * OffsetX - _hlpItemSize.Width / 2f);
@@ -1866,8 +1868,8 @@ namespace WinCtls
             }
             curve_pen.Color = _mainCurveColor;
             m_memgraph.DrawLines(curve_pen, _eqPointList);
-            // Each non-null extra curve uses _showNum bands plus its own H/L pair when any pairs
-            // exist, and is drawn at alpha 150 in its colour. When there are no extra Peq curves
+            // Each non-null extra curve uses _showNum bands plus its own H/L pair when it has
+            // one, and is drawn at alpha 150 in its colour. When there are no extra Peq curves
             // but more than one H/L pair, each pair is drawn alone with an empty Peq array.
             if (_peqList.Keys.Count > 0)
             {
@@ -1877,7 +1879,7 @@ namespace WinCtls
                     if (_peqList[index] == null)
                         continue;
                     highpass = 0;
-                    if (_hLpList.Count > 0)
+                    if (_hLpList.ContainsKey(index))
                     {
                         hlps = _hLpList[index];
                         highpass = 2;
@@ -1933,7 +1935,7 @@ namespace WinCtls
                         _eqPointList[i].Y -= Convert.ToInt32(this._tableTop);
                     }
                     if (!_colorList.ContainsKey(index))
-                        return;
+                        continue;
                     curve_pen.Color = Color.FromArgb(150, _colorList[index]);
                     m_memgraph.DrawLines(curve_pen, _eqPointList);
                 }
@@ -2266,9 +2268,7 @@ namespace WinCtls
                             if (item != SelectedHlpItem)
                             {
                                 _selectedHlpItem = item;
-                                // Here the stored index is the item's pair number (HlpIndex), not
-                                // its position in the collection.
-                                _selectedHlpIndex = item.HlpIndex;
+                                _selectedHlpIndex = _hlpItems.IndexOf(item);
                                 item.MouseState = ControlState.Pressed;
                                 this.Invalidate(false);
                             }
@@ -2346,7 +2346,7 @@ namespace WinCtls
                                 if (item != SelectedHlpItem)
                                 {
                                     _selectedHlpItem = item;
-                                    _selectedHlpIndex = item.HlpIndex;
+                                    _selectedHlpIndex = _hlpItems.IndexOf(item);
                                     item.MouseState = ControlState.Pressed;
                                     this.Invalidate(false);
                                 }

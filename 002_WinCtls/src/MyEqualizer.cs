@@ -1053,8 +1053,9 @@ namespace WinCtls
             float _topheight = TableHeight * _diff1 / _diff;
 
             // Clears the markers before rebuilding, so any earlier position, lock or selection
-            // flag is dropped.
+            // flag is dropped, and CurrEqItem finds the new marker at _currEqIndex.
             EqItems.Clear();
+            _currEqItem = null;
 
             for (int i = 0; i < peqCount; i++)
             {
@@ -1145,6 +1146,7 @@ namespace WinCtls
             float _topheight = TableHeight * _diff1 / _diff;
 
             HlpItems.Clear();
+            _selectedHlpItem = null;
 
             // Both markers of a pair share HlpIndex i. MoveHlpItem finds a marker's partner
             // through the names i_H and i_L.
@@ -2024,18 +2026,18 @@ namespace WinCtls
             get { return _curveCount; }
             set
             {
-                // Values outside 1..10 are ignored. Otherwise the whole dictionary, curve 0
-                // included, is replaced with null entries, so curve 0 needs InitiPeq again
-                // (through a resize, PeqCount or a margin property) before painting or before any
-                // Set* call uses it.
+                // Values outside 1..10 are ignored. Otherwise the dictionary is replaced with
+                // null entries for the other curves, and curve 0, which the markers edit, is kept.
                 if (value < 1 || value > 10)
                     return;
                 _curveCount = value;
+                Peq[] main = _peqList[0];
                 _peqList = new Dictionary<int, Peq[]>();
                 for (int i = 0; i < _curveCount; i++)
                 {
                     _peqList.Add(i, null);
                 }
+                _peqList[0] = main;
 
             }
         }
@@ -2143,11 +2145,12 @@ namespace WinCtls
             get { return _showNum; }
             set
             {
-                // Clamped to PeqCount; for example 40 with 31 bands becomes 31. Markers from
-                // ShowNum on are hidden and those before it shown, which overrides AllVisible.
-                if (value > _peqCount)
+                // Clamped to the number of band markers; for example 40 with 31 bands becomes 31.
+                // Markers from ShowNum on are hidden and those before it shown, which overrides
+                // AllVisible.
+                if (value > EqItems.Count)
                 {
-                    _showNum = _peqCount;
+                    _showNum = EqItems.Count;
                 }
                 else
                 {
@@ -2155,7 +2158,7 @@ namespace WinCtls
                 }
                 if (EqItems.Count == 0)
                     return;
-                for (int i = 0; i < _peqCount; i++)
+                for (int i = 0; i < EqItems.Count; i++)
                 {
                     EqItem item = EqItems[i];
                     if (item.EqIndex >= _showNum)
@@ -2326,14 +2329,14 @@ namespace WinCtls
                         break;
                     }
                 }
-                // Any filter marker on the same side (H or L) as the selected one starts the fast
-                // path; pair numbers are not compared.
+                // Only the selected filter marker starts the fast path; any other one goes
+                // through the full hit test below, which selects it.
                 foreach (HlpItem item in _hlpItems)
                 {
                     if (!item.Rectangle.Contains(point))
                         continue;
 
-                    if (SelectedHlpItem.HorL != item.HorL)
+                    if (SelectedHlpItem != item)
                         continue;
 
                     isSelectHlp = true;
@@ -2432,7 +2435,7 @@ namespace WinCtls
                             if (item != SelectedHlpItem)
                             {
                                 _selectedHlpItem = item;
-                                _selectedHlpIndex = item.HlpIndex;
+                                _selectedHlpIndex = _hlpItems.IndexOf(item);
 
                                 item.MouseState = ControlState.Pressed;
                                 Invalidate(false);

@@ -154,6 +154,86 @@ namespace AppClient.Tests
 
         [Theory]
         [MemberData(nameof(Graphs))]
+        public void TheCurrentBandStillDragsAfterALayout(Type type)
+        {
+            dynamic graph = Show(type);
+            Drag(graph, Centre(graph.EqItems[10]), 0, 0);
+            graph.Width += 40;
+            EqItem band = graph.EqItems[10];
+            PointF from = Centre(band);
+            Drag(graph, from, 0, -20);
+            Assert.Equal(from.Y - 20, Centre(band).Y, 1);
+            Assert.Equal(GainAt(graph, Centre(band).Y), (float)Band(graph, 10).Gain, 1);
+        }
+
+        [Fact]
+        public void MyEqualizerDragsTheFilterMarkerPressed()
+        {
+            MyEqualizer graph = Show(typeof(MyEqualizer));
+            graph.HLpCount = 2;
+            graph.SetHlpFc(1, "H", 100f);
+            HlpItem first = graph.HlpItems[0], second = graph.HlpItems[2];
+            Drag(graph, Centre(first), 0, 0);
+            PointF from = Centre(second);
+            Drag(graph, from, 40, 0);
+            Assert.Equal(from.X + 40, Centre(second).X, 1);
+            Assert.Equal(20, graph.HLpList[0][0].Fc);
+            Assert.True(graph.HLpList[1][0].Fc > 150);
+        }
+
+        [Fact]
+        public void MyEqualizerKeepsItsCurveAcrossCurveCountAndShowNum()
+        {
+            MyEqualizer graph = Show(typeof(MyEqualizer));
+            graph.SetEq(0, (byte)0, 1000f, 6f, 1f, (byte)0);
+            graph.CurveCount = 3;
+            Assert.Equal(6f, graph.PeqList[0][0].Gain);
+            Curve(graph);
+
+            // A band count above 31 is kept for the next layout; ShowNum stays within the bands there are.
+            graph.PeqCount = 40;
+            graph.ShowNum = 35;
+            Assert.Equal(31, graph.ShowNum);
+            Curve(graph);
+        }
+
+        [Fact]
+        public void EqualizerListDrawsExtraCurvesBeyondItsFilterPairs()
+        {
+            EqualizerList graph = Show(typeof(EqualizerList));
+            graph.CurveCount = 3;
+            for (int i = 1; i < 3; i++)
+            {
+                graph.PeqList[i] = (EqualizerList.Peq[])graph.MainPeqList.Clone();
+                graph.ColorList[i] = Color.Blue;
+            }
+            graph.SetOtherEq(2, 0, 0, 1000f, 6f, 1f, 0);
+            float[] curve = Curve(graph);
+            Assert.Equal(6f, At(curve, 10, MaxHz(graph), 1000), 1);
+        }
+
+        [Fact]
+        public void EqualizerListDrawsItsCurvesWhenAPairHasNoColour()
+        {
+            EqualizerList graph = Show(typeof(EqualizerList));
+            graph.HLpCount = 2;
+            graph.ColorList[0] = Color.Blue;
+            graph.ColorList[1] = Color.Blue;
+            Func<Color> shade = delegate
+            {
+                using (Bitmap bitmap = new Bitmap(graph.Width, graph.Height))
+                {
+                    graph.DrawToBitmap(bitmap, new Rectangle(0, 0, graph.Width, graph.Height));
+                    return bitmap.GetPixel((int)(graph.TableLeft + graph.TableWidth / 2) + 3, (int)(graph.TableTop + graph.TableHeight * 0.8f));
+                }
+            };
+            Color drawn = shade();
+            graph.ColorList.Remove(0);
+            Assert.Equal(drawn, shade());
+        }
+
+        [Theory]
+        [MemberData(nameof(Graphs))]
         public void TheLockMenuLocksGainOrFrequency(Type type)
         {
             dynamic graph = Show(type);
