@@ -885,7 +885,7 @@ namespace WinCtls
             get { return _tickStept; }
             set
             {
-                if (value <= 0 || _tickStept > _decCount / 2)
+                if (value <= 0 || value > _decCount / 2)
                     return;
                 _tickStept = value;
                 Invalidate(false);
@@ -1400,8 +1400,12 @@ namespace WinCtls
             {
                 if (item is EqItem)
                 {
-                    g.FillEllipse(new SolidBrush(c), item.Rectangle);
-                    g.DrawEllipse(new Pen(b, 2), item.Rectangle);
+                    using (SolidBrush brush = new SolidBrush(c))
+                    using (Pen pen = new Pen(b, 2))
+                    {
+                        g.FillEllipse(brush, item.Rectangle);
+                        g.DrawEllipse(pen, item.Rectangle);
+                    }
                 }
                 else
                 {
@@ -1555,7 +1559,7 @@ namespace WinCtls
                 _rectf.Y = Convert.ToInt32(y);
                 float maxValue = MaxTickGain;
                 float mixValue = MinTickGain;
-                float value = y + _rectf.Width / 2 - _tableTop;
+                float value = y + _rectf.Height / 2 - _tableTop;
                 float tick = value / this.TableHeight * (maxValue - mixValue);
                 float gain = MaxTickGain - tick;
                 _mainPeqList[item.EqIndex].Gain = (float)Convert.ToDecimal(gain.ToString("0.0"));
@@ -1568,7 +1572,7 @@ namespace WinCtls
                 item.Rectangle = _rectf;
                 Invalidate(false);
                 p.X = _rectf.X + _rectf.Width / 2;
-                p.Y = _rectf.Y + _rectf.Width / 2;
+                p.Y = _rectf.Y + _rectf.Height / 2;
                 if (PeqMoved != null)
                 {
                     PeqMoved(this, e);
@@ -1748,10 +1752,14 @@ namespace WinCtls
                             (double)item.Rectangle.Height / 2 * Math.Sin(rad)));
                 points.Add(point);
             }
-            g.DrawPolygon(new Pen(bordercolor, 2), points.ToArray());
-            GraphicsPath p = new GraphicsPath();
-            p.AddLines(points.ToArray());
-            g.FillPath(new SolidBrush(backcolor), p);
+            using (Pen pen = new Pen(bordercolor, 2))
+                g.DrawPolygon(pen, points.ToArray());
+            using (GraphicsPath p = new GraphicsPath())
+            using (SolidBrush brush = new SolidBrush(backcolor))
+            {
+                p.AddLines(points.ToArray());
+                g.FillPath(brush, p);
+            }
         }
         /// <summary>
         /// Skipped in design mode, so the native routines never run in the designer. The curves are
@@ -1761,7 +1769,9 @@ namespace WinCtls
         /// </summary>
         private void DrawCurveList(Graphics g)
         {
-            if (this.DesignMode)
+            // A table whose width or height rounds to zero or below has no curve to draw, and
+            // the Bitmap constructor would throw.
+            if (this.DesignMode || Convert.ToInt32(this.TableWidth) <= 0 || Convert.ToInt32(this.TableHeight) <= 0)
                 return;
             Bitmap bm = new Bitmap(Convert.ToInt32(this.TableWidth), Convert.ToInt32(this.TableHeight));
             Graphics m_memgraph = Graphics.FromImage(bm);
@@ -1841,7 +1851,11 @@ namespace WinCtls
             if (_showDark)
             {
                 if (polyPoints.Count == 0)
+                {
+                    m_memgraph.Dispose();
+                    bm.Dispose();
                     return;
+                }
                 topPoint = polyPoints[0];//第一个坐标点
                 endPoint = polyPoints[polyPoints.Count - 1];//最后一个坐标点
                 int count1 = bottomStop - topPoint.Y;//最大频率点坐标到下边界的像素
@@ -2078,8 +2092,11 @@ namespace WinCtls
                 // The bypass text is centred horizontally and placed one band-item height below
                 // the middle of the table.
                 g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
-                SizeF size = g.MeasureString(_textList["Bp"], new System.Drawing.Font("Calibri", 42f, System.Drawing.FontStyle.Bold));
-                g.DrawString(_textList["Bp"], new System.Drawing.Font("Calibri", 42f, System.Drawing.FontStyle.Bold), new SolidBrush(Color.White), new PointF(_tableLeft + (TableWidth - size.Width) / 2, TableTop + (TableHeight / 2 + _eqItemSize.Height)));
+                using (Font bpFont = new System.Drawing.Font("Calibri", 42f, System.Drawing.FontStyle.Bold))
+                {
+                    SizeF size = g.MeasureString(_textList["Bp"], bpFont);
+                    g.DrawString(_textList["Bp"], bpFont, Brushes.White, new PointF(_tableLeft + (TableWidth - size.Width) / 2, TableTop + (TableHeight / 2 + _eqItemSize.Height)));
+                }
             }
         }
 

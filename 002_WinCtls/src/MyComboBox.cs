@@ -499,7 +499,7 @@ namespace WinCtls
                 points[1] = new PointF(rec.X + rec.Width / 4 * 3-1, rec.Y + rec.Height / 3+1);
                 points[2] = new PointF(rec.X + rec.Width / 2, rec.Y + rec.Height / 3 * 2-1);
             }
-            g.FillPolygon(new SolidBrush(Color.Black), points);
+            g.FillPolygon(Brushes.Black, points);
         }
 
         #endregion
@@ -771,6 +771,7 @@ namespace WinCtls
         /// </summary>
         public override void Refresh()
         {
+            _borderImage.Dispose();
             _borderImage = AssemblyHelper.GetImage(ControlMess.AppStyle + ".ComboBox.normal.png");
             base.Refresh();
         }

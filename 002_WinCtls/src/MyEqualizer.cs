@@ -689,7 +689,7 @@ namespace WinCtls
         /// <summary>
         /// Pen for the main response line, 2 px wide. phcurve_pen below draws the phase line.
         /// </summary>
-        Pen curve_pen = new Pen(Color.FromArgb(255, Color.Red), 2);
+        Pen curve_pen = new Pen(Color.FromArgb(0, 100, 0), 2);
 
         Pen phcurve_pen = new Pen(Color.FromArgb(255, 255, 128, 0), 2);
 
@@ -899,7 +899,7 @@ namespace WinCtls
             get { return _tickStept; }
             set
             {
-                if (value <= 0 || _tickStept > _decCount / 2)
+                if (value <= 0 || value > _decCount / 2)
                     return;
                 _tickStept = value;
                 Invalidate(false);
@@ -1258,7 +1258,8 @@ namespace WinCtls
             SizeF sizef = g.MeasureString(item.Text, _btnTextFont);
             RectangleF rect1 = new RectangleF(item.Rectangle.X + (item.Rectangle.Width - sizef.Width) / 2 + 1, item.Rectangle.Y + (item.Rectangle.Height - sizef.Height) / 2 + 1,
                  sizef.Width, sizef.Height);
-            g.DrawString(item.Text, _btnTextFont, new SolidBrush(brushClr), rect1, format);
+            using (SolidBrush brush = new SolidBrush(brushClr))
+                g.DrawString(item.Text, _btnTextFont, brush, rect1, format);
         }
         private void DrawItems(Graphics g, StringFormat format)
         {
@@ -1413,7 +1414,7 @@ namespace WinCtls
                 // Takes the gain from the marker centre: its distance below TableTop divided by
                 // TableHeight, times the tick span, subtracted from MaxTickGain, then rounded to
                 // 0.1. Example: a centre 27.5 px down a 110 px table gives 18 − 9 = +9.
-                float _curposy = yy + r.Width / 2 - _tableTop;
+                float _curposy = yy + r.Height / 2 - _tableTop;
                 float dff = _curposy / TableHeight * (MAXVal - MINVal);
                 float value = MaxTickGain - dff;
                 _peqList[0][item.EqIndex].Gain = (float)Convert.ToDecimal(value.ToString("0.0"));
@@ -1430,7 +1431,7 @@ namespace WinCtls
             // Re-anchors at the marker's centre, so from the next move on the centre follows the
             // cursor directly.
             p.X = r.X + r.Width / 2;
-            p.Y = r.Y + r.Width / 2;
+            p.Y = r.Y + r.Height / 2;
 
             if (PeqMoved != null)
             {
@@ -1706,11 +1707,11 @@ namespace WinCtls
         {
             // Computes the response of curve 0 and draws it into an off-screen bitmap the size of
             // the table, then copies the bitmap to the table's top-left corner, so anything
-            // outside the table is clipped by the bitmap bounds. Nothing is drawn in the designer.
-            if (DesignMode)
+            // outside the table is clipped by the bitmap bounds. Nothing is drawn in the designer,
+            // nor in a table whose width or height rounds to zero or below, where the Bitmap
+            // constructor would throw.
+            if (DesignMode || Convert.ToInt32(TableWidth) <= 0 || Convert.ToInt32(TableHeight) <= 0)
                 return;
-            // A table width or height that rounds to zero or below makes the Bitmap constructor
-            // throw.
             Bitmap bm = new Bitmap(Convert.ToInt32(TableWidth), Convert.ToInt32(TableHeight));
             Graphics ggg = Graphics.FromImage(bm);
 
@@ -1799,7 +1800,11 @@ namespace WinCtls
             }
 
             if (points.Count == 0)
+            {
+                ggg.Dispose();
+                bm.Dispose();
                 return;
+            }
 
 
             pPoint = points[0];
@@ -1982,10 +1987,13 @@ namespace WinCtls
             {
                 g.TextRenderingHint = TextRenderingHint.AntiAlias;
 
-                SizeF size = g.MeasureString(_textList["Bp"], new Font("Calibri", 42, FontStyle.Bold));
+                using (Font bpFont = new Font("Calibri", 42, FontStyle.Bold))
+                {
+                    SizeF size = g.MeasureString(_textList["Bp"], bpFont);
 
-                g.DrawString(_textList["Bp"], new Font("Calibri", 42, FontStyle.Bold), new SolidBrush(Color.White),
-                    new PointF(_tableLeft + (TableWidth - size.Width) / 2, TableTop + (TableHeight / 2 + _eqItemSize.Height)));
+                    g.DrawString(_textList["Bp"], bpFont, Brushes.White,
+                        new PointF(_tableLeft + (TableWidth - size.Width) / 2, TableTop + (TableHeight / 2 + _eqItemSize.Height)));
+                }
 
 
             }
