@@ -1235,9 +1235,12 @@ namespace WinCtls
             float tickGainG = Math.Abs(_maxTickGain);
             float std = (this.TableHeight * tickGainG) / tickGainH;
             // Clearing drops the previous items together with their lock, selection and hover
-            // state, and CurrEqItem finds the new item at _currEqIndex.
+            // state, and CurrEqItem finds the new item at _currEqIndex, or at the first band when
+            // there are fewer bands now.
             EqItems.Clear();
             _currEqItem = null;
+            if (_currEqIndex >= peqCount)
+                _currEqIndex = 0;
             for (int i = 0; i < peqCount; i++)
             {
                 float _x = _tableLeft + (float)(Math.Log10(20) - 1) * OffsetX + pStep * (i + 1) - _eqItemSize.Width / 2f;

@@ -1053,9 +1053,12 @@ namespace WinCtls
             float _topheight = TableHeight * _diff1 / _diff;
 
             // Clears the markers before rebuilding, so any earlier position, lock or selection
-            // flag is dropped, and CurrEqItem finds the new marker at _currEqIndex.
+            // flag is dropped, and CurrEqItem finds the new marker at _currEqIndex, or at the
+            // first band when there are fewer bands now.
             EqItems.Clear();
             _currEqItem = null;
+            if (_currEqIndex >= peqCount)
+                _currEqIndex = 0;
 
             for (int i = 0; i < peqCount; i++)
             {

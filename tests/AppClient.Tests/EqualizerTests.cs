@@ -164,6 +164,11 @@ namespace AppClient.Tests
             Drag(graph, from, 0, -20);
             Assert.Equal(from.Y - 20, Centre(band).Y, 1);
             Assert.Equal(GainAt(graph, Centre(band).Y), (float)Band(graph, 10).Gain, 1);
+
+            // With fewer bands than the current index, the first band becomes current.
+            graph.PeqCount = 5;
+            Curve(graph);
+            Assert.Equal(0, graph.CurrEqIndex);
         }
 
         [Fact]
