@@ -1194,19 +1194,19 @@ namespace WinCtls
             _yOutList = new float[_pixl];
             _yPhaseOutList = new float[_pixl];
             _eqPointList = new Point[_pixl];
-            // With ticks ±18 and gains ±15: tickGainH = 36, slope = TableHeight · 30 / 36, and
-            // _ratio = slope / 30 = TableHeight / 36 px per unit. For TableHeight 110 that is ≈
+            // With ticks ±18 and gains ±15: tickGainH = 36, gainPx = TableHeight · 30 / 36, and
+            // _ratio = gainPx / 30 = TableHeight / 36 px per unit. For TableHeight 110 that is ≈
             // 3.06 px, and the gain-0 line sits 55 px below _tableTop.
             float tickGainH = Math.Abs(_maxTickGain - _minTickGain);
             float tickGainG = Math.Abs(_maxTickGain);
-            float gaiinH = Math.Abs(_maxGain - _minGain);//增益的长度
-            float slope = (this.TableHeight * gaiinH) / tickGainH;//最大增益到最小增益需要的像素
+            float gainH = Math.Abs(_maxGain - _minGain);//增益的长度
+            float gainPx = (this.TableHeight * gainH) / tickGainH;//最大增益到最小增益需要的像素
             float std = (this.TableHeight * tickGainG) / tickGainH + _tableTop;//0dB坐标
-            _ratio = slope / Math.Abs((_maxGain - _minGain));
+            _ratio = gainPx / Math.Abs((_maxGain - _minGain));
             _phasePointList = new Point[_pixl];
             // Simplifies to TableHeight / 360, so a phase output change of 360 units spans the
             // full table height.
-            _phaseRatio = slope / (360f * gaiinH / tickGainH);
+            _phaseRatio = gainPx / (360f * gainH / tickGainH);
             buttonleft = (int)(_tableLeft + (float)(Math.Log10(10) - 1) * OffsetX);
             // X of 22 kHz: three decades plus log10(22) − 1 ≈ 0.342 of a decade past 10 Hz.
             float endX = _tableLeft + OffsetX * 3 + (float)(Math.Log10(22) - 1) * OffsetX;//最后一段 终止点坐标
@@ -1243,15 +1243,15 @@ namespace WinCtls
                 _currEqIndex = 0;
             for (int i = 0; i < peqCount; i++)
             {
-                float _x = _tableLeft + (float)(Math.Log10(20) - 1) * OffsetX + pStep * (i + 1) - _eqItemSize.Width / 2f;
+                float x = _tableLeft + (float)(Math.Log10(20) - 1) * OffsetX + pStep * (i + 1) - _eqItemSize.Width / 2f;
                 // Each band starts centred on the gain-0 line.
-                float _y = _tableTop + std - _eqItemSize.Height / 2f;
+                float y = _tableTop + std - _eqItemSize.Height / 2f;
                 // Turns the item centre back into a frequency: freStep is the whole decade index
                 // and value the pixel offset inside it. For a centre 1.5 · OffsetX right of
                 // _tableLeft, freStep = 1 and 10^(0.5 + 1) ≈ 31.6, multiplied by 10 to give ≈ 316
                 // Hz.
-                int freStep = (int)((_x + this._eqItemSize.Width / 2f - _tableLeft) / OffsetX);
-                float value = (_x + this._eqItemSize.Width / 2f - _tableLeft) - OffsetX * freStep;
+                int freStep = (int)((x + this._eqItemSize.Width / 2f - _tableLeft) / OffsetX);
+                float value = (x + this._eqItemSize.Width / 2f - _tableLeft) - OffsetX * freStep;
                 float fre = (float)Math.Pow(10, value / OffsetX + 1);
                 switch (freStep)
                 {
@@ -1270,7 +1270,7 @@ namespace WinCtls
                 peqList[i].Bypass = 0;
                 peqList[i].Fc = Convert.ToUInt32(fre);
                 EqItem item = new EqItem();
-                Rectangle rect = new Rectangle((int)_x, (int)_y, _eqItemSize.Width, _eqItemSize.Height);
+                Rectangle rect = new Rectangle((int)x, (int)y, _eqItemSize.Width, _eqItemSize.Height);
                 item.Rectangle = rect;
                 if (_itemDiffColor)
                 {
@@ -1310,11 +1310,11 @@ namespace WinCtls
             HlpItems.Clear();
             _selectedHlpItem = null;
             // H/L items sit one band-item height below the gain-0 line, clear of the band markers.
-            int _y = Convert.ToInt32(_tableTop + std - _hlpItemSize.Height / 2f + _eqItemSize.Height);
-            int _x1 = Convert.ToInt32(_tableLeft + (float)(Math.Log10(20) - 1) * OffsetX - _hlpItemSize.Width / 2f);
-            int _x2 = Convert.ToInt32(_tableLeft + OffsetX * 3 + (float)(Math.Log10(22) - 1) * OffsetX - _hlpItemSize.Width / 2f);
-            RectangleF rect1 = new RectangleF(_x1, _y, _hlpItemSize.Width, _hlpItemSize.Height);
-            RectangleF rect2 = new RectangleF(_x2, _y + _hlpItemSize.Height, _hlpItemSize.Width, _hlpItemSize.Height);
+            int y = Convert.ToInt32(_tableTop + std - _hlpItemSize.Height / 2f + _eqItemSize.Height);
+            int leftX = Convert.ToInt32(_tableLeft + (float)(Math.Log10(20) - 1) * OffsetX - _hlpItemSize.Width / 2f);
+            int rightX = Convert.ToInt32(_tableLeft + OffsetX * 3 + (float)(Math.Log10(22) - 1) * OffsetX - _hlpItemSize.Width / 2f);
+            RectangleF rect1 = new RectangleF(leftX, y, _hlpItemSize.Width, _hlpItemSize.Height);
+            RectangleF rect2 = new RectangleF(rightX, y + _hlpItemSize.Height, _hlpItemSize.Width, _hlpItemSize.Height);
             for (int i = 0; i < _hLpCount; i++)
             {
                 HlpItem item1 = new HlpItem();
@@ -1362,19 +1362,19 @@ namespace WinCtls
         {
             if (!item.Visible)
                 return;
-            Color c;
-            Color b;
+            Color fillColor;
+            Color lineColor;
             if (item.IsSelect)
             {
                 if (_itemDiffColor)
                 {
-                    c = Color.FromArgb(100, item.BackColor);
-                    b = Color.FromArgb(215, item.BackColor);
+                    fillColor = Color.FromArgb(100, item.BackColor);
+                    lineColor = Color.FromArgb(215, item.BackColor);
                 }
                 else
                 {
-                    c = Color.FromArgb(100, _activeItemColor);
-                    b = Color.FromArgb(215, _activeItemColor);
+                    fillColor = Color.FromArgb(100, _activeItemColor);
+                    lineColor = Color.FromArgb(215, _activeItemColor);
                 }
             }
             else
@@ -1382,20 +1382,20 @@ namespace WinCtls
                 switch (item.MouseState)
                 {
                     case ControlState.Hover:
-                        c = Color.FromArgb(100, item.BackColor);
-                        b = Color.FromArgb(225, item.BackColor);
+                        fillColor = Color.FromArgb(100, item.BackColor);
+                        lineColor = Color.FromArgb(225, item.BackColor);
                         break;
                     case ControlState.Pressed:
-                        c = Color.FromArgb(150, item.BackColor);
-                        b = Color.FromArgb(255, item.BackColor);
+                        fillColor = Color.FromArgb(150, item.BackColor);
+                        lineColor = Color.FromArgb(255, item.BackColor);
                         break;
                     case ControlState.Normal:
-                        c = Color.FromArgb(50, item.BackColor);
-                        b = Color.FromArgb(200, item.BackColor);
+                        fillColor = Color.FromArgb(50, item.BackColor);
+                        lineColor = Color.FromArgb(200, item.BackColor);
                         break;
                     default:
-                        c = Color.FromArgb(50, item.BackColor);
-                        b = Color.FromArgb(200, item.BackColor);
+                        fillColor = Color.FromArgb(50, item.BackColor);
+                        lineColor = Color.FromArgb(200, item.BackColor);
                         break;
                 }
             }
@@ -1403,8 +1403,8 @@ namespace WinCtls
             {
                 if (item is EqItem)
                 {
-                    using (SolidBrush brush = new SolidBrush(c))
-                    using (Pen pen = new Pen(b, 2))
+                    using (SolidBrush brush = new SolidBrush(fillColor))
+                    using (Pen pen = new Pen(lineColor, 2))
                     {
                         g.FillEllipse(brush, item.Rectangle);
                         g.DrawEllipse(pen, item.Rectangle);
@@ -1412,7 +1412,7 @@ namespace WinCtls
                 }
                 else
                 {
-                    DrawRegularPoly(g, item as HlpItem, c, b);
+                    DrawRegularPoly(g, item as HlpItem, fillColor, lineColor);
                 }
 
                 format.Alignment = StringAlignment.Center;
@@ -1426,7 +1426,7 @@ namespace WinCtls
                     item.Rectangle.Y + (item.Rectangle.Height - size.Height) / 2,
                     size.Width,
                     size.Height);
-                g.DrawString(item.Text, _btnTextFont, new SolidBrush(b), rectf, format);
+                g.DrawString(item.Text, _btnTextFont, new SolidBrush(lineColor), rectf, format);
             }
             else
             {
@@ -1437,22 +1437,22 @@ namespace WinCtls
                 {
 
 
-                    g.DrawEllipse(new Pen(b, 2), item.Rectangle);
+                    g.DrawEllipse(new Pen(lineColor, 2), item.Rectangle);
                     // The label box is lifted half a text height plus 3 px above the ring's
                     // vertical centre.
                     RectangleF rectf = 
                         new RectangleF(item.Rectangle.Left - (size.Width - item.Rectangle.Width) / 2
                         + 1, item.Rectangle.Y - (size.Height - item.Rectangle.Height) / 2
                         - size.Height / 2 - 3, size.Width, size.Height);
-                    g.DrawString(item.Text, _btnTextFont, new SolidBrush(b), rectf, format);
+                    g.DrawString(item.Text, _btnTextFont, new SolidBrush(lineColor), rectf, format);
                 }
                 else
                 {
-                    g.FillEllipse(new SolidBrush(b), item.Rectangle);
+                    g.FillEllipse(new SolidBrush(lineColor), item.Rectangle);
                     RectangleF rectf = 
                         new RectangleF(item.Rectangle.Left - (size.Width - item.Rectangle.Width) / 2,
                         item.Rectangle.Y + size.Height / 2, size.Width, size.Height);
-                    g.DrawString(item.Text, _btnTextFont, new SolidBrush(b), rectf, format);
+                    g.DrawString(item.Text, _btnTextFont, new SolidBrush(lineColor), rectf, format);
                 }
             }
         }
@@ -1479,24 +1479,24 @@ namespace WinCtls
         /// </summary>
         private void DrawText(Graphics g)
         {
-            Color c1 = Color.FromArgb(0, 255, 0);
-            Color c2 = Color.FromArgb(0, 255, 0);
+            Color gainColor = Color.FromArgb(0, 255, 0);
+            Color textColor = Color.FromArgb(0, 255, 0);
             if (_mainPeqList.Length == 0)
                 return;
             float gain = _mainPeqList[_currEqIndex].Gain;
             if (Math.Abs(gain) > 10)
             {
-                c1 = Color.FromArgb(255, 0, 0);
+                gainColor = Color.FromArgb(255, 0, 0);
             }
             else if (Math.Abs(gain) > 6)
             {
-                c1 = Color.FromArgb(255, 255, 0);
+                gainColor = Color.FromArgb(255, 255, 0);
             }
-            g.DrawString(_textList["Num"] + (_currEqIndex + 1).ToString(), Font, new SolidBrush(c2), _tableLeft, 4);
-            g.DrawString(_textList["Freq"] + _mainPeqList[_currEqIndex].Fc + "Hz", Font, new SolidBrush(c2), _tableLeft + 70, 4);
-            g.DrawString(_textList["Q"] + _mainPeqList[_currEqIndex].Q.ToString(), Font, new SolidBrush(c2), _tableLeft + 180, 4);
-            g.DrawString(_textList["Gain"], Font, new SolidBrush(c2), _tableLeft + 270, 4);
-            g.DrawString(gain + "dB", Font, new SolidBrush(c1), _tableLeft + 310, 4);
+            g.DrawString(_textList["Num"] + (_currEqIndex + 1).ToString(), Font, new SolidBrush(textColor), _tableLeft, 4);
+            g.DrawString(_textList["Freq"] + _mainPeqList[_currEqIndex].Fc + "Hz", Font, new SolidBrush(textColor), _tableLeft + 70, 4);
+            g.DrawString(_textList["Q"] + _mainPeqList[_currEqIndex].Q.ToString(), Font, new SolidBrush(textColor), _tableLeft + 180, 4);
+            g.DrawString(_textList["Gain"], Font, new SolidBrush(textColor), _tableLeft + 270, 4);
+            g.DrawString(gain + "dB", Font, new SolidBrush(gainColor), _tableLeft + 310, 4);
         }
         Point[] FillPoints;//位图转换成点
         float[] FillY_out;
@@ -1512,20 +1512,20 @@ namespace WinCtls
                 return;
             if (!item.Visible)
                 return;
-            RectangleF _rectf = item.Rectangle;
+            RectangleF r = item.Rectangle;
             float minX = _tableLeft + OffsetX * (float)(Math.Log10(20) - 1) - item.Rectangle.Width / 2;
-            float maxX = _tableLeft + OffsetX * 3 + (float)(Math.Log10(22) - 1) * OffsetX - _rectf.Width / 2;
+            float maxX = _tableLeft + OffsetX * 3 + (float)(Math.Log10(22) - 1) * OffsetX - r.Width / 2;
             float tickGainH = Math.Abs(_maxTickGain - _minTickGain);
             // Distance in dB from the top tick to MaxGain. With ±18 ticks and ±15 gain it is 3, so
             // the item can rise to 110 · 3 / 36 ≈ 9.2 px below the top, less half its height.
-            float TickGainH = Math.Abs(_maxTickGain - _maxGain);
-            float maxY = TableHeight * TickGainH / tickGainH - _rectf.Height / 2;
-            float gainH = Math.Abs(_maxTickGain - _minGain);
-            float minY = TableHeight * gainH / tickGainH - _rectf.Height / 2;
+            float maxGainH = Math.Abs(_maxTickGain - _maxGain);
+            float maxY = TableHeight * maxGainH / tickGainH - r.Height / 2;
+            float minGainH = Math.Abs(_maxTickGain - _minGain);
+            float minY = TableHeight * minGainH / tickGainH - r.Height / 2;
             float minYPx = _tableTop + maxY;
             float maxYPx = _tableTop + minY;
-            float x = _rectf.X + e.X - p.X;
-            float y = _rectf.Y + e.Y - p.Y;
+            float x = r.X + e.X - p.X;
+            float y = r.Y + e.Y - p.Y;
             if (x < minX)
                 x = minX;
             if (x > maxX)
@@ -1538,9 +1538,9 @@ namespace WinCtls
             // Geq mode. The conversion is the same as in InitiPeq, capped at 22000.
             if (item.LockParameter != LockType.Fc && _eqType != OprateType.Geq)
             {
-                _rectf.X = Convert.ToInt32(x);
-                int freStep = (int)((x + _rectf.Width / 2 - _tableLeft) / OffsetX);
-                float value = (x + _rectf.Width / 2 - _tableLeft) - OffsetX * freStep;
+                r.X = Convert.ToInt32(x);
+                int freStep = (int)((x + r.Width / 2 - _tableLeft) / OffsetX);
+                float value = (x + r.Width / 2 - _tableLeft) - OffsetX * freStep;
                 float fre = (float)Math.Pow(10, value / OffsetX + 1);
                 switch (freStep)
                 {
@@ -1559,23 +1559,21 @@ namespace WinCtls
             // tick range. A centre 55 px down in a 110 px table gives 18 − 0.5 · 36 = 0 dB.
             if (item.LockParameter != LockType.Gain)
             {
-                _rectf.Y = Convert.ToInt32(y);
-                float maxValue = MaxTickGain;
-                float mixValue = MinTickGain;
-                float value = y + _rectf.Height / 2 - _tableTop;
-                float tick = value / this.TableHeight * (maxValue - mixValue);
+                r.Y = Convert.ToInt32(y);
+                float value = y + r.Height / 2 - _tableTop;
+                float tick = value / this.TableHeight * (MaxTickGain - MinTickGain);
                 float gain = MaxTickGain - tick;
                 _mainPeqList[item.EqIndex].Gain = (float)Convert.ToDecimal(gain.ToString("0.0"));
             }
             // Only an actual move updates the rectangle, repaints and raises PeqMoved. p is then
             // set to the item's new centre, so the next move's travel is measured from that centre
             // rather than from the last pointer position.
-            if (item.Rectangle.Location != _rectf.Location)
+            if (item.Rectangle.Location != r.Location)
             {
-                item.Rectangle = _rectf;
+                item.Rectangle = r;
                 Invalidate(false);
-                p.X = _rectf.X + _rectf.Width / 2;
-                p.Y = _rectf.Y + _rectf.Height / 2;
+                p.X = r.X + r.Width / 2;
+                p.Y = r.Y + r.Height / 2;
                 if (PeqMoved != null)
                 {
                     PeqMoved(this, e);
@@ -1592,10 +1590,10 @@ namespace WinCtls
                 return;
             if (!item.Visible)
                 return;
-            RectangleF _rectf = item.Rectangle;
-            float minX = _tableLeft + OffsetX * (float)(Math.Log10(20) - 1) - _rectf.Width / 2;
-            float maxX = _tableLeft + OffsetX * 3 + (float)(Math.Log10(22) - 1) * OffsetX - _rectf.Width / 2;
-            float x = _rectf.Left + e.X - p.X;
+            RectangleF r = item.Rectangle;
+            float minX = _tableLeft + OffsetX * (float)(Math.Log10(20) - 1) - r.Width / 2;
+            float maxX = _tableLeft + OffsetX * 3 + (float)(Math.Log10(22) - 1) * OffsetX - r.Width / 2;
+            float x = r.Left + e.X - p.X;
             if (x < minX)
                 x = minX;
             if (x > maxX)
@@ -1603,13 +1601,13 @@ namespace WinCtls
             if (item.HorL == "H")
             {
                 HlpItem compItem = null;
-                foreach (var i in _hlpItems)
+                foreach (var hlp in _hlpItems)
                 {
                     // The partner is found by name: "3_H" becomes "3_L" and the reverse. The names
                     // come from InitiHlp.
-                    if (i.Name == item.Name.Replace("H", "L"))
+                    if (hlp.Name == item.Name.Replace("H", "L"))
                     {
-                        compItem = i;
+                        compItem = hlp;
                         break;
                     }
                 }
@@ -1619,22 +1617,22 @@ namespace WinCtls
             else if (item.HorL == "L")
             {
                 HlpItem compItem = null;
-                foreach (var i in _hlpItems)
+                foreach (var hlp in _hlpItems)
                 {
-                    if (i.Name == item.Name.Replace("L", "H"))
+                    if (hlp.Name == item.Name.Replace("L", "H"))
                     {
-                        compItem = i;
+                        compItem = hlp;
                         break;
                     }
                 }
                 if (x < compItem.Rectangle.Left)
                     x = compItem.Rectangle.Left;
             }
-            _rectf.X = x;
+            r.X = x;
             // Same pixel-to-frequency conversion as for bands, taken from the item centre and
             // capped at 22000.
-            int freStep = (int)((_rectf.Left + _hlpItemSize.Width / 2f - _tableLeft) / OffsetX);
-            float value = (_rectf.Left + _hlpItemSize.Width / 2f - _tableLeft) - OffsetX * freStep;
+            int freStep = (int)((r.Left + _hlpItemSize.Width / 2f - _tableLeft) / OffsetX);
+            float value = (r.Left + _hlpItemSize.Width / 2f - _tableLeft) - OffsetX * freStep;
             float fre = (float)Math.Pow(10, value / OffsetX + 1);
             switch (freStep)
             {
@@ -1651,31 +1649,31 @@ namespace WinCtls
             string[] names = name.Split('_');
             // The pair index comes from the "index_H" or "index_L" name prefix. H writes element 0
             // of that pair and L writes element 1.
-            int i1 = int.Parse(names[0]);
+            int pairIndex = int.Parse(names[0]);
             if (item.HorL == "H")
             {
                 // For pair 0 this writes the same array as the _hLpList line below, since the two
                 // are aliased.
-                if (i1 == 0)
+                if (pairIndex == 0)
                 {
                     _mainHLpList[0].Fc = Convert.ToUInt16(fre);
                 }
-                _hLpList[i1][0].Fc = Convert.ToUInt16(fre);
+                _hLpList[pairIndex][0].Fc = Convert.ToUInt16(fre);
             }
             else
             {
-                if (i1 == 0)
+                if (pairIndex == 0)
                 {
                     _mainHLpList[1].Fc = Convert.ToUInt16(fre);
                 }
-                _hLpList[i1][1].Fc = Convert.ToUInt16(fre);
+                _hLpList[pairIndex][1].Fc = Convert.ToUInt16(fre);
             }
-            if (item.Rectangle.Location != _rectf.Location)
+            if (item.Rectangle.Location != r.Location)
             {
-                item.Rectangle = _rectf;
+                item.Rectangle = r;
                 Invalidate(false);
-                p.X = _rectf.X + _rectf.Width / 2;
-                p.Y = _rectf.Y + _rectf.Width / 2;
+                p.X = r.X + r.Width / 2;
+                p.Y = r.Y + r.Width / 2;
                 if (HlpMoved != null)
                 {
                     HlpMoved(this, e);
@@ -1777,10 +1775,9 @@ namespace WinCtls
             if (this.DesignMode || Convert.ToInt32(this.TableWidth) <= 0 || Convert.ToInt32(this.TableHeight) <= 0)
                 return;
             Bitmap bm = new Bitmap(Convert.ToInt32(this.TableWidth), Convert.ToInt32(this.TableHeight));
-            Graphics m_memgraph = Graphics.FromImage(bm);
-            m_memgraph.SmoothingMode = SmoothingMode.AntiAlias;
+            Graphics memGraph = Graphics.FromImage(bm);
+            memGraph.SmoothingMode = SmoothingMode.AntiAlias;
             Point topPoint = new Point(0, 0);//横坐标最大值顶点
-            Point topPointer = new Point(Width, 0);//横坐标最小值顶点
             List<Point> polyPoints = new List<Point>();
             Point endPoint = new Point(0, 0);//闭合点，每根曲线结束的点都是这个点
 
@@ -1855,7 +1852,7 @@ namespace WinCtls
             {
                 if (polyPoints.Count == 0)
                 {
-                    m_memgraph.Dispose();
+                    memGraph.Dispose();
                     bm.Dispose();
                     return;
                 }
@@ -1876,15 +1873,15 @@ namespace WinCtls
                 {
                     polyPoints.Add(new Point(topPoint.X + 1, bottomStop));
                 }
-                m_memgraph.FillPolygon(fillBrush, polyPoints.ToArray());
+                memGraph.FillPolygon(fillBrush, polyPoints.ToArray());
             }
             // Phase is drawn first, so the main curve paints over it.
             if (_showPhase)
             {
-                m_memgraph.DrawLines(phcurve_pen, _phasePointList);
+                memGraph.DrawLines(phcurve_pen, _phasePointList);
             }
             curve_pen.Color = _mainCurveColor;
-            m_memgraph.DrawLines(curve_pen, _eqPointList);
+            memGraph.DrawLines(curve_pen, _eqPointList);
             // Each non-null extra curve uses _showNum bands plus its own H/L pair when it has
             // one, and is drawn at alpha 150 in its colour. When there are no extra Peq curves
             // but more than one H/L pair, each pair is drawn alone with an empty Peq array.
@@ -1918,7 +1915,7 @@ namespace WinCtls
                         _eqPointList[i].Y -= Convert.ToInt32(this._tableTop);
                     }
                     curve_pen.Color = Color.FromArgb(150, _colorList[index]);
-                    m_memgraph.DrawLines(curve_pen, _eqPointList);
+                    memGraph.DrawLines(curve_pen, _eqPointList);
                 }
             }
             else if (_hLpList.Keys.Count > 1)
@@ -1954,13 +1951,13 @@ namespace WinCtls
                     if (!_colorList.ContainsKey(index))
                         continue;
                     curve_pen.Color = Color.FromArgb(150, _colorList[index]);
-                    m_memgraph.DrawLines(curve_pen, _eqPointList);
+                    memGraph.DrawLines(curve_pen, _eqPointList);
                 }
             }
 
             // The bitmap and its Graphics are created on every paint and disposed after the blit.
             g.DrawImage(bm, this._tableLeft + 1, this._tableTop);
-            m_memgraph.Dispose();
+            memGraph.Dispose();
             bm.Dispose();
         }
         #endregion
@@ -1975,8 +1972,8 @@ namespace WinCtls
             Graphics g = e.Graphics;
             // Fine draws a line at every row, Rough at every second row. The top and bottom
             // borders are drawn separately below.
-            int widthH = (_formStyle == EqStyle.Fine) ? 1 : 2;//非2即1
-            for (int i = widthH; i < this._decCount; i += widthH)
+            int rowStep = (_formStyle == EqStyle.Fine) ? 1 : 2;//非2即1
+            for (int i = rowStep; i < this._decCount; i += rowStep)
             {
                 g.DrawLine(dPen, this._tableLeft, this._tableTop + this.OffsetY * i, this._tableLeft + this.TableWidth, this._tableTop + this.OffsetY * i);
             }
@@ -2026,9 +2023,9 @@ namespace WinCtls
             g.DrawLine(bPen, _tableLeft + this.TableWidth, this._tableTop, this._tableLeft + this.TableWidth, this._tableTop + this.OffsetY * this._decCount);
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
             //画刻度
-            StringFormat f = new StringFormat(StringFormatFlags.FitBlackBox);//设置文本格式
-            f.Alignment = StringAlignment.Far;
-            f.LineAlignment = StringAlignment.Far;
+            StringFormat format = new StringFormat(StringFormatFlags.FitBlackBox);//设置文本格式
+            format.Alignment = StringAlignment.Far;
+            format.LineAlignment = StringAlignment.Far;
             // Row i is labelled _maxTickGain − _steptGain · i. Positive values get a "+" and zero
             // becomes "0dB". Each label is right-aligned into the left margin, 6 px short of the
             // table.
@@ -2045,8 +2042,8 @@ namespace WinCtls
                     text = dec + "dB";
                 }
                 float height = g.MeasureString(text, m_font).Height;
-                RectangleF _rectf = new RectangleF(0, this._tableTop + OffsetY * i - height / 2, this._tableLeft - 6, height);
-                g.DrawString(text, m_font, new SolidBrush(_tickColor), _rectf, f);
+                RectangleF rectf = new RectangleF(0, this._tableTop + OffsetY * i - height / 2, this._tableLeft - 6, height);
+                g.DrawString(text, m_font, new SolidBrush(_tickColor), rectf, format);
             }
             // Frequency labels sit 3 px below row 12, which is the bottom edge for the default
             // DecCount of 12. They are placed by the same decade and minor offsets as the grid
@@ -2074,7 +2071,7 @@ namespace WinCtls
 
             DrawCurveList(g);
 
-            DrawItems(g, f);
+            DrawItems(g, format);
             if (_isDrawText)
             {
                 DrawText(g);
@@ -2082,12 +2079,12 @@ namespace WinCtls
 
             // The caption in Text is drawn left-aligned, 10 px right of and 30 px below the
             // table's top-left corner.
-            f.Alignment = StringAlignment.Near;
+            format.Alignment = StringAlignment.Near;
             //大字体
-            SizeF s = g.MeasureString(Text, _chnFont);//文本矩形区域
-            RectangleF chnRect = new RectangleF(_tableLeft + 10, _tableTop + 30, s.Width, s.Height);
-            g.DrawString(Text, _chnFont, new SolidBrush(Color.FromArgb(50, _chnColor)), chnRect, f);
-            f.Dispose();
+            SizeF chnSize = g.MeasureString(Text, _chnFont);//文本矩形区域
+            RectangleF chnRect = new RectangleF(_tableLeft + 10, _tableTop + 30, chnSize.Width, chnSize.Height);
+            g.DrawString(Text, _chnFont, new SolidBrush(Color.FromArgb(50, _chnColor)), chnRect, format);
+            format.Dispose();
 
 
             if (_allByPass)
@@ -2669,7 +2666,7 @@ namespace WinCtls
         {
             EqItem eqitem = _eqItems[eqIndex];
             RectangleF recF = eqitem.Rectangle;
-            recF.X = (float)Convert.ToInt32(_tableLeft + (float)(Math.Log10(fc) - 1) * OffsetX - _eqItemSize.Width / 2f);
+            recF.X = Convert.ToInt32(_tableLeft + (float)(Math.Log10(fc) - 1) * OffsetX - _eqItemSize.Width / 2f);
             _mainPeqList[eqIndex].Fc = Convert.ToUInt16(fc);
             eqitem.Rectangle = recF;
             Invalidate(false);

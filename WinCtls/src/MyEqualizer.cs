@@ -991,34 +991,34 @@ namespace WinCtls
 
             _eqPointList = new Point[_pixl];
 
-            // With the defaults, _diff is 36, _initdiff 18 and _heightdiff 30. _height is the
+            // With the defaults, tickGainH is 36, tickGainG 18 and gainH 30. gainPx is the
             // pixel height of the MinGain..MaxGain span and stdY the y of the 0 dB row. Example:
-            // TableHeight 110 and TableTop 20 give _height ≈ 91.7 and stdY 75.
-            float _diff = Math.Abs(MaxTickGain - MinTickGain);
+            // TableHeight 110 and TableTop 20 give gainPx ≈ 91.7 and stdY 75.
+            float tickGainH = Math.Abs(MaxTickGain - MinTickGain);
 
-            float _initdiff = Math.Abs(MaxTickGain);
+            float tickGainG = Math.Abs(MaxTickGain);
 
-            float _heightdiff = Math.Abs(_maxGain - _minGain);
+            float gainH = Math.Abs(_maxGain - _minGain);
 
-            float _height = TableHeight * _heightdiff / _diff;
+            float gainPx = TableHeight * gainH / tickGainH;
 
-            float stdY = (TableHeight * _initdiff / _diff) + TableTop;
+            float stdY = (TableHeight * tickGainG / tickGainH) + TableTop;
 
-            // _heightdiff cancels, so _ratio always equals TableHeight / (MaxTickGain −
+            // gainH cancels, so _ratio always equals TableHeight / (MaxTickGain −
             // MinTickGain). With the defaults that is 110 / 36 ≈ 3.06 px per unit of curve output.
-            _ratio = _height / (Math.Abs(_maxGain - _minGain));
+            _ratio = gainPx / (Math.Abs(_maxGain - _minGain));
 
             _phasePointList = new Point[_pixl];
 
             // Likewise reduces to TableHeight / 360, so a phase swing of 360 units spans the full
             // table height.
-            _phaseRatio = _height / (360 * _heightdiff / _diff);
+            _phaseRatio = gainPx / (360 * gainH / tickGainH);
 
             // Log10(10) − 1 is 0, so the curve's first column sits on the table's left edge.
             buttonleft = (int)(_tableLeft + ((float)Math.Log10(10) - 1) * OffsetX);
 
-            // Xe is the x of the 22 kHz line, the right end of the curve.
-            float Xe = _tableLeft + OffsetX * 3 + ((float)Math.Log10(22) - 1) * OffsetX;
+            // endX is the x of the 22 kHz line, the right end of the curve.
+            float endX = _tableLeft + OffsetX * 3 + ((float)Math.Log10(22) - 1) * OffsetX;
 
             RCO_Y = Height;
             std_y = (int)stdY;
@@ -1027,7 +1027,7 @@ namespace WinCtls
             Start_EndPoints = new Point[_pixl + 2];
             Start_EndPoints[0].X = (int)_tableLeft;
             Start_EndPoints[0].Y = (int)stdY;
-            Start_EndPoints[_pixl + 1].X = (int)Xe;
+            Start_EndPoints[_pixl + 1].X = (int)endX;
             Start_EndPoints[_pixl + 1].Y = (int)stdY;
         }
         /// <summary>
@@ -1038,19 +1038,19 @@ namespace WinCtls
             // Rebuilds all band markers and a fresh parameter array for curve 0. It spreads
             // peqCount markers evenly in pixels, and so evenly in log frequency, between the 20 Hz
             // and 22 kHz lines on the 0 dB row. Bands at or past shownum start hidden.
-            float _lastX = _tableLeft + OffsetX * 3 + ((float)Math.Log10(22) - 1) * OffsetX;
-            float _firstX = _tableLeft + ((float)Math.Log10(20) - 1) * OffsetX;
+            float lastX = _tableLeft + OffsetX * 3 + ((float)Math.Log10(22) - 1) * OffsetX;
+            float firstX = _tableLeft + ((float)Math.Log10(20) - 1) * OffsetX;
             // peqCount + 1 gaps leave a margin at both ends. Example: 31 bands between x ≈ 97.5
             // and x ≈ 577.4 (left margin 50, OffsetX 157.8) give gaps of about 15 px.
-            float itemwidth = (_lastX - _firstX) / (peqCount + 1);//x倍
+            float itemwidth = (lastX - firstX) / (peqCount + 1);//x倍
 
             Peq[] peq = new Peq[_peqCount];
 
-            float _diff = Math.Abs(MaxTickGain - MinTickGain);
+            float tickGainH = Math.Abs(MaxTickGain - MinTickGain);
 
-            float _diff1 = Math.Abs(MaxTickGain);
+            float tickGainG = Math.Abs(MaxTickGain);
 
-            float _topheight = TableHeight * _diff1 / _diff;
+            float std = TableHeight * tickGainG / tickGainH;
 
             // Clears the markers before rebuilding, so any earlier position, lock or selection
             // flag is dropped, and CurrEqItem finds the new marker at _currEqIndex, or at the
@@ -1063,18 +1063,19 @@ namespace WinCtls
             for (int i = 0; i < peqCount; i++)
             {
                 float x = _tableLeft + ((float)Math.Log10(20) - 1) * OffsetX + itemwidth * (i + 1) - _eqItemSize.Width / 2f;
-                float y = _tableTop + _topheight - _eqItemSize.Height / 2f;
+                float y = _tableTop + std - _eqItemSize.Height / 2f;
 
 
-                // Inverts the frequency mapping. jj is the decade index of the marker centre and
-                // up the offset inside that decade, so the frequency is 10^(up/OffsetX + 1) ×
-                // 10^jj. Example: a centre 1.5 decades right of the edge gives jj 1 and 10^1.5 ≈
-                // 31.6, times 10 ≈ 316 Hz. The table ends at 22 kHz, so jj stays within 0..3.
-                int jj = (int)((x + _eqItemSize.Width / 2f - _tableLeft) / OffsetX);
-                float up = (x + _eqItemSize.Width / 2f) - _tableLeft - OffsetX * jj;
+                // Inverts the frequency mapping. freStep is the decade index of the marker centre
+                // and up the offset inside that decade, so the frequency is 10^(up/OffsetX + 1) ×
+                // 10^freStep. Example: a centre 1.5 decades right of the edge gives freStep 1 and
+                // 10^1.5 ≈ 31.6, times 10 ≈ 316 Hz. The table ends at 22 kHz, so freStep stays
+                // within 0..3.
+                int freStep = (int)((x + _eqItemSize.Width / 2f - _tableLeft) / OffsetX);
+                float up = (x + _eqItemSize.Width / 2f) - _tableLeft - OffsetX * freStep;
                 float fre = (float)Math.Pow(10, up / OffsetX + 1);
 
-                switch (jj)
+                switch (freStep)
                 {
                     case 0:
                         break;
@@ -1142,11 +1143,11 @@ namespace WinCtls
             if (_hLpList == null)
                 return;
 
-            float _diff = Math.Abs(MaxTickGain - MinTickGain);
+            float tickGainH = Math.Abs(MaxTickGain - MinTickGain);
 
-            float _diff1 = Math.Abs(MaxTickGain);
+            float tickGainG = Math.Abs(MaxTickGain);
 
-            float _topheight = TableHeight * _diff1 / _diff;
+            float std = TableHeight * tickGainG / tickGainH;
 
             HlpItems.Clear();
             _selectedHlpItem = null;
@@ -1170,19 +1171,19 @@ namespace WinCtls
 
                 // Colour from the palette by pair index. DrawOneItem still sets every filter
                 // marker's colour to green each time it is drawn.
-                int mm = i % _peqBtnColorList.Count;
-                itemLeft.BackColor = _peqBtnColorList[mm];
-                itemRight.BackColor = _peqBtnColorList[mm];
+                int colorIndex = i % _peqBtnColorList.Count;
+                itemLeft.BackColor = _peqBtnColorList[colorIndex];
+                itemRight.BackColor = _peqBtnColorList[colorIndex];
 
 
-                int y = Convert.ToInt32(_tableTop + _topheight - _hlpItemSize.Height / 2f);
+                int y = Convert.ToInt32(_tableTop + std - _hlpItemSize.Height / 2f);
 
-                int ll = Convert.ToInt32(_tableLeft + ((float)Math.Log10(20) - 1) * OffsetX - _hlpItemSize.Width / 2f);
-                int rr = Convert.ToInt32(_tableLeft + OffsetX * 3 + ((float)Math.Log10(22) - 1) * OffsetX - _hlpItemSize.Width / 2f);
+                int leftX = Convert.ToInt32(_tableLeft + ((float)Math.Log10(20) - 1) * OffsetX - _hlpItemSize.Width / 2f);
+                int rightX = Convert.ToInt32(_tableLeft + OffsetX * 3 + ((float)Math.Log10(22) - 1) * OffsetX - _hlpItemSize.Width / 2f);
 
-                RectangleF r = new RectangleF(ll, y + 13, _hlpItemSize.Width, _hlpItemSize.Height);
+                RectangleF r = new RectangleF(leftX, y + 13, _hlpItemSize.Width, _hlpItemSize.Height);
                 itemLeft.Rectangle = r;
-                RectangleF r1 = new RectangleF(rr, y + 28, _hlpItemSize.Width, _hlpItemSize.Height);
+                RectangleF r1 = new RectangleF(rightX, y + 28, _hlpItemSize.Width, _hlpItemSize.Height);
                 itemRight.Rectangle = r1;
 
                 _hlpItems.Add(itemLeft);
@@ -1289,9 +1290,9 @@ namespace WinCtls
             // Readout for the current band only, read from curve 0. The gain takes its own colour:
             // magnitude above 10 is red, above 6 yellow, otherwise green. Example: −7.5 shows
             // yellow.
-            Color color = Color.FromArgb(0, 255, 0);
+            Color gainColor = Color.FromArgb(0, 255, 0);
 
-            Color col = Color.FromArgb(0, 255, 0);
+            Color textColor = Color.FromArgb(0, 255, 0);
 
             // With no parameter arrays yet, for example before InitiPeq, there is nothing to show.
             if (_peqList.Keys.Count == 0)
@@ -1301,24 +1302,24 @@ namespace WinCtls
 
             if (Math.Abs(gain) > 10)
             {
-                color = Color.FromArgb(255, 0, 0);
+                gainColor = Color.FromArgb(255, 0, 0);
             }
             else if (Math.Abs(gain) > 6)
             {
-                color = Color.FromArgb(255, 255, 0);
+                gainColor = Color.FromArgb(255, 255, 0);
             }
 
             //级数
-            g.DrawString(_textList["Num"] + (_currEqIndex + 1), Font, new SolidBrush(col), _tableLeft, 4);
+            g.DrawString(_textList["Num"] + (_currEqIndex + 1), Font, new SolidBrush(textColor), _tableLeft, 4);
             //频率
-            g.DrawString(_textList["Freq"] + _peqList[0][_currEqIndex].Fc + "Hz", Font, new SolidBrush(col), _tableLeft + 70, 4);
+            g.DrawString(_textList["Freq"] + _peqList[0][_currEqIndex].Fc + "Hz", Font, new SolidBrush(textColor), _tableLeft + 70, 4);
             //品质
-            g.DrawString(_textList["Q"] + _peqList[0][_currEqIndex].Q, Font, new SolidBrush(col), _tableLeft + 180, 4);
+            g.DrawString(_textList["Q"] + _peqList[0][_currEqIndex].Q, Font, new SolidBrush(textColor), _tableLeft + 180, 4);
             //增益
-            g.DrawString(_textList["Gain"], Font, new SolidBrush(col), _tableLeft + 270, 4);
+            g.DrawString(_textList["Gain"], Font, new SolidBrush(textColor), _tableLeft + 270, 4);
             // Each part sits at a fixed offset of 0, 70, 180, 270 or 310 px from the left margin
             // at y 4. The positions don't adapt to the label lengths.
-            g.DrawString(gain + "dB", Font, new SolidBrush(color), _tableLeft + 310, 4);
+            g.DrawString(gain + "dB", Font, new SolidBrush(gainColor), _tableLeft + 310, 4);
         }
         /// <summary>
         /// PEQ控点拖动时触发
@@ -1343,83 +1344,81 @@ namespace WinCtls
 
             RectangleF r = item.Rectangle;
             // These limits put the marker's centre on the 20 Hz and 22 kHz lines.
-            float leftlmit = _tableLeft + OffsetX * (float)(Math.Log10(20) - 1) - item.Rectangle.Width / 2;
-            float rightlmit = _tableLeft + OffsetX * 3 + ((float)Math.Log10(22) - 1) * OffsetX - r.Width / 2;
+            float minX = _tableLeft + OffsetX * (float)(Math.Log10(20) - 1) - item.Rectangle.Width / 2;
+            float maxX = _tableLeft + OffsetX * 3 + ((float)Math.Log10(22) - 1) * OffsetX - r.Width / 2;
 
-            float _diff = Math.Abs(MaxTickGain - MinTickGain);
+            float tickGainH = Math.Abs(MaxTickGain - MinTickGain);
             // Vertical limits keep the marker's centre between the rows of MaxGain and MinGain.
             // Example: ticks of ±18 and gains of ±15 on a 110 px table put them 9.2 px and 100.8
             // px below TableTop.
-            float _diff1 = Math.Abs(MaxTickGain - MaxGain);
-            float _topheight = TableHeight * _diff1 / _diff - r.Height / 2;
+            float maxGainH = Math.Abs(MaxTickGain - MaxGain);
+            float maxY = TableHeight * maxGainH / tickGainH - r.Height / 2;
 
-            float _diff2 = Math.Abs(MaxTickGain - MinGain);
+            float minGainH = Math.Abs(MaxTickGain - MinGain);
 
-            float _toptigerheight = TableHeight * _diff2 / _diff - r.Height / 2;
+            float minY = TableHeight * minGainH / tickGainH - r.Height / 2;
 
-            float _tableTop1 = _tableTop + _topheight;
-            float _tableTopEnd = _tableTop + _toptigerheight;
+            float minYPx = _tableTop + maxY;
+            float maxYPx = _tableTop + minY;
 
 
             // Adds the mouse movement since p to the marker's current position.
-            float xx = r.X + e.X - p.X;
-            float yy = r.Y + e.Y - p.Y;
+            float x = r.X + e.X - p.X;
+            float y = r.Y + e.Y - p.Y;
 
-            if (xx < leftlmit)
-                xx = leftlmit;
-            if (xx > rightlmit)
-                xx = rightlmit;
+            if (x < minX)
+                x = minX;
+            if (x > maxX)
+                x = maxX;
 
-            if (yy < _tableTop1)
-                yy = _tableTop1;
-            if (yy > _tableTopEnd)
-                yy = _tableTopEnd;
+            if (y < minYPx)
+                y = minYPx;
+            if (y > maxYPx)
+                y = maxYPx;
 
             // A frequency lock leaves x and Fc untouched, and the gain lock below leaves y and
             // Gain untouched.
             if (item.LockParameter != LockType.Fc)
             {
-                r.X = Convert.ToInt32(xx);
+                r.X = Convert.ToInt32(x);
 
                 // Same pixel-to-frequency mapping as InitiPeq, applied to the new centre.
-                int ii = (int)((xx + r.Width / 2 - _tableLeft) / OffsetX);
+                int freStep = (int)((x + r.Width / 2 - _tableLeft) / OffsetX);
 
-                float upp = (xx + r.Width / 2) - _tableLeft - OffsetX * ii;
-                float frr = (float)Math.Pow(10, upp / OffsetX + 1);
+                float up = (x + r.Width / 2) - _tableLeft - OffsetX * freStep;
+                float fre = (float)Math.Pow(10, up / OffsetX + 1);
 
-                switch (ii)
+                switch (freStep)
                 {
                     case 0:
                         break;
                     case 1:
-                        frr *= 10;
+                        fre *= 10;
                         break;
                     case 2:
-                        frr *= 100;
+                        fre *= 100;
                         break;
                     case 3:
-                        frr *= 1000;
+                        fre *= 1000;
                         break;
                 }
                 String str = "0.".PadRight(FcPlaces + 2, '0');
 
-                frr = (float)Convert.ToDecimal(frr.ToString(str));
-                if (frr > 22000)
-                    frr = 22000;
-                _peqList[0][item.EqIndex].Fc = Convert.ToUInt32(frr);
+                fre = (float)Convert.ToDecimal(fre.ToString(str));
+                if (fre > 22000)
+                    fre = 22000;
+                _peqList[0][item.EqIndex].Fc = Convert.ToUInt32(fre);
             }
 
             if (item.LockParameter != LockType.Gain)
             {
-                r.Y = Convert.ToInt32(yy);
-                float MAXVal = MaxTickGain;
-                float MINVal = MinTickGain;
+                r.Y = Convert.ToInt32(y);
                 // Takes the gain from the marker centre: its distance below TableTop divided by
                 // TableHeight, times the tick span, subtracted from MaxTickGain, then rounded to
                 // 0.1. Example: a centre 27.5 px down a 110 px table gives 18 − 9 = +9.
-                float _curposy = yy + r.Height / 2 - _tableTop;
-                float dff = _curposy / TableHeight * (MAXVal - MINVal);
-                float value = MaxTickGain - dff;
+                float curPosY = y + r.Height / 2 - _tableTop;
+                float tick = curPosY / TableHeight * (MaxTickGain - MinTickGain);
+                float value = MaxTickGain - tick;
                 _peqList[0][item.EqIndex].Gain = (float)Convert.ToDecimal(value.ToString("0.0"));
             }
             // If the marker doesn't move there is no repaint and no PeqMoved, although Fc and Gain
@@ -1460,60 +1459,58 @@ namespace WinCtls
             if (!item.Visible)
                 return;
             RectangleF r = item.Rectangle;
-            float leftlmit = _tableLeft + OffsetX * (float)(Math.Log10(20) - 1) - r.Width / 2;
-            float rightlmit = _tableLeft + OffsetX * 3 + ((float)Math.Log10(22) - 1) * OffsetX - r.Width / 2;
+            float minX = _tableLeft + OffsetX * (float)(Math.Log10(20) - 1) - r.Width / 2;
+            float maxX = _tableLeft + OffsetX * 3 + ((float)Math.Log10(22) - 1) * OffsetX - r.Width / 2;
 
 
-            float xx = r.Left + e.X - p.X;
+            float x = r.Left + e.X - p.X;
 
-            if (xx < leftlmit)
-                xx = leftlmit;
-            if (xx > rightlmit)
-                xx = rightlmit;
+            if (x < minX)
+                x = minX;
+            if (x > maxX)
+                x = maxX;
             // Keeps each pair in order: an H marker can't move past its L partner's left edge, and
             // an L marker can't move left of its H partner. The partner is found by swapping H and
             // L in the name, for example 1_H and 1_L.
             if (item.HorL == "H")
             {
-                HlpItem othr = null;
+                HlpItem compItem = null;
                 foreach (HlpItem hlp in _hlpItems)
                 {
-                    HlpItem it = (HlpItem)hlp;
-                    if (it.Name == item.Name.Replace("H", "L"))
+                    if (hlp.Name == item.Name.Replace("H", "L"))
                     {
-                        othr = it;
+                        compItem = hlp;
                         break;
                     }
                 }
-                if (xx > othr.Rectangle.Left)
-                    xx = othr.Rectangle.Left;
+                if (x > compItem.Rectangle.Left)
+                    x = compItem.Rectangle.Left;
             }
             else if (item.HorL == "L")
             {
-                HlpItem othr = null;
+                HlpItem compItem = null;
                 foreach (HlpItem hlp in _hlpItems)
                 {
-                    HlpItem it = (HlpItem)hlp;
-                    if (it.Name == item.Name.Replace("L", "H"))
+                    if (hlp.Name == item.Name.Replace("L", "H"))
                     {
-                        othr = it;
+                        compItem = hlp;
                         break;
                     }
                 }
-                if (xx < othr.Rectangle.Left)
-                    xx = othr.Rectangle.Left;
+                if (x < compItem.Rectangle.Left)
+                    x = compItem.Rectangle.Left;
             }
 
-            r.X = xx;
+            r.X = x;
 
             // Same pixel-to-frequency mapping as for band markers, measured from the centre of the
             // marker.
-            int i = (int)((r.Left + _hlpItemSize.Width / 2f - _tableLeft) / OffsetX);
+            int freStep = (int)((r.Left + _hlpItemSize.Width / 2f - _tableLeft) / OffsetX);
 
-            float up = (r.Left + _hlpItemSize.Width / 2f) - _tableLeft - OffsetX * i;
+            float up = (r.Left + _hlpItemSize.Width / 2f) - _tableLeft - OffsetX * freStep;
             float fre = (float)Math.Pow(10, up / OffsetX + 1);
 
-            switch (i)
+            switch (freStep)
             {
                 case 0:
                     break;
@@ -1603,27 +1600,27 @@ namespace WinCtls
             // The hover colour is derived from the application colour through
             // RenderHelper.GetColor, and the splitter and border reuse it.
             Color appclr = ControlMess.AppColor;
-            (CtextMenu as MyContextMenuStrip).ItemHover = RenderHelper.GetColor(appclr, 0, -35, -24, -9);
-            (CtextMenu as MyContextMenuStrip).ItemPressed = appclr;
-            (CtextMenu as MyContextMenuStrip).TitleColor = appclr;
-            (CtextMenu as MyContextMenuStrip).ItemSplitter = (CtextMenu as MyContextMenuStrip).ItemHover;
-            (CtextMenu as MyContextMenuStrip).ItemBorder = (CtextMenu as MyContextMenuStrip).ItemHover;
+            CtextMenu.ItemHover = RenderHelper.GetColor(appclr, 0, -35, -24, -9);
+            CtextMenu.ItemPressed = appclr;
+            CtextMenu.TitleColor = appclr;
+            CtextMenu.ItemSplitter = CtextMenu.ItemHover;
+            CtextMenu.ItemBorder = CtextMenu.ItemHover;
 
-            ToolStripMenuItem menuItem = new ToolStripMenuItem();
-            menuItem.Text = _textList["LockGain"];
-            menuItem.Name = "LockGain";
-            menuItem.Tag = LockType.Gain;
-            menuItem.TextAlign = ContentAlignment.MiddleCenter;
-            menuItem.Click += new EventHandler(item_Click);
-            CtextMenu.Items.Add(menuItem);
+            ToolStripMenuItem itemLockGain = new ToolStripMenuItem();
+            itemLockGain.Text = _textList["LockGain"];
+            itemLockGain.Name = "LockGain";
+            itemLockGain.Tag = LockType.Gain;
+            itemLockGain.TextAlign = ContentAlignment.MiddleCenter;
+            itemLockGain.Click += new EventHandler(item_Click);
+            CtextMenu.Items.Add(itemLockGain);
 
-            ToolStripMenuItem menuItem2 = new ToolStripMenuItem();
-            menuItem2.Text = _textList["LockFreq"];
-            menuItem2.Name = "LockFreq";
-            menuItem2.Tag = LockType.Fc;
-            menuItem2.TextAlign = ContentAlignment.MiddleCenter;
-            menuItem2.Click += new EventHandler(item_Click);
-            CtextMenu.Items.Add(menuItem2);
+            ToolStripMenuItem itemLockFreq = new ToolStripMenuItem();
+            itemLockFreq.Text = _textList["LockFreq"];
+            itemLockFreq.Name = "LockFreq";
+            itemLockFreq.Tag = LockType.Fc;
+            itemLockFreq.TextAlign = ContentAlignment.MiddleCenter;
+            itemLockFreq.Click += new EventHandler(item_Click);
+            CtextMenu.Items.Add(itemLockFreq);
         }
 
         private void item_Click(object sender, EventArgs e)
@@ -1716,38 +1713,36 @@ namespace WinCtls
             if (DesignMode || Convert.ToInt32(TableWidth) <= 0 || Convert.ToInt32(TableHeight) <= 0)
                 return;
             Bitmap bm = new Bitmap(Convert.ToInt32(TableWidth), Convert.ToInt32(TableHeight));
-            Graphics ggg = Graphics.FromImage(bm);
+            Graphics memGraph = Graphics.FromImage(bm);
 
-            Point p0 = new Point(0, 0);
-            Point p1 = new Point(this.Width, 0);
             List<Point> points = new List<Point>();
             Point pPoint = new Point(0, 0);
 
-            Peq[] Peqq = new Peq[1];
-            Peqq[0] = _peqList[0][_currEqIndex];
+            Peq[] currPeq = new Peq[1];
+            currPeq[0] = _peqList[0][_currEqIndex];
 
             int hlpCount = 0;
 
             // Without filter pairs, an empty array is passed with a count of 0; otherwise pair 0's
             // high-pass and low-pass entries are passed.
-            Hlp[] _hlps = new Hlp[2];
+            Hlp[] hlps = new Hlp[2];
             if (_hLpCount > 0)
             {
-                _hlps = _hLpList[0];
+                hlps = _hLpList[0];
                 hlpCount = 2;
             }
 
             // Only the first _showNum bands are passed, so hidden bands have no effect on the
             // curve.
-            FilterCurve(_peqList[0], _showNum, _hlps, hlpCount, ref _yOutList[0], _pixl);
+            FilterCurve(_peqList[0], _showNum, hlps, hlpCount, ref _yOutList[0], _pixl);
 
             if (_showPhase)
             {
-                FilterPhaseCurve(_peqList[0], _showNum, _hlps, hlpCount, ref _yPhaseOutList[0], _pixl);
+                FilterPhaseCurve(_peqList[0], _showNum, hlps, hlpCount, ref _yPhaseOutList[0], _pixl);
             }
 
-            int tagettopy = Convert.ToInt32(_tableTop);
-            int tagtetbottom = Convert.ToInt32(_tableTop + TableHeight);
+            int topStop = Convert.ToInt32(_tableTop);
+            int bottomStop = Convert.ToInt32(_tableTop + TableHeight);
 
             // For each column, x = buttonleft + i and y = std_y − _ratio × value + 1, clamped to
             // one pixel beyond the table's top or bottom and then shifted into bitmap coordinates.
@@ -1760,17 +1755,17 @@ namespace WinCtls
 
                 pPoint = _eqPointList[i];
 
-                if (_eqPointList[i].Y > tagtetbottom)
+                if (_eqPointList[i].Y > bottomStop)
                 {
-                    _eqPointList[i].Y = tagtetbottom + 1;
-                    pPoint.Y = tagtetbottom;
+                    _eqPointList[i].Y = bottomStop + 1;
+                    pPoint.Y = bottomStop;
                 }
-                else if (_eqPointList[i].Y < tagettopy)
+                else if (_eqPointList[i].Y < topStop)
                 {
-                    _eqPointList[i].Y = tagettopy - 1;
-                    pPoint.Y = tagettopy;
+                    _eqPointList[i].Y = topStop - 1;
+                    pPoint.Y = topStop;
                 }
-                if (pPoint.Y <= tagtetbottom)
+                if (pPoint.Y <= bottomStop)
                 {
                     pPoint.X -= buttonleft;
                     pPoint.Y -= Convert.ToInt32(_tableTop);
@@ -1788,13 +1783,13 @@ namespace WinCtls
                     _phasePointList[i].X = RCO_X + i + buttonleft;
                     _phasePointList[i].Y = Convert.ToInt32(std_y - _phaseRatio * _yPhaseOutList[i]) + 1;
 
-                    if (_phasePointList[i].Y > tagtetbottom)
+                    if (_phasePointList[i].Y > bottomStop)
                     {
-                        _phasePointList[i].Y = tagtetbottom + 1;
+                        _phasePointList[i].Y = bottomStop + 1;
                     }
-                    else if (_phasePointList[i].Y < tagettopy)
+                    else if (_phasePointList[i].Y < topStop)
                     {
-                        _phasePointList[i].Y = tagettopy - 1;
+                        _phasePointList[i].Y = topStop - 1;
                     }
 
                     _phasePointList[i].X -= buttonleft;
@@ -1804,7 +1799,7 @@ namespace WinCtls
 
             if (points.Count == 0)
             {
-                ggg.Dispose();
+                memGraph.Dispose();
                 bm.Dispose();
                 return;
             }
@@ -1812,41 +1807,41 @@ namespace WinCtls
 
             pPoint = points[0];
 
-            Point ep = points[points.Count - 1];
+            Point endPoint = points[points.Count - 1];
 
 
-            int ss = tagtetbottom - pPoint.Y;
+            int count1 = bottomStop - pPoint.Y;
 
-            for (int i = 0; i < ss; i++)
+            for (int i = 0; i < count1; i++)
             {
                 points.Insert(0, new Point(pPoint.X, pPoint.Y + i));
             }
 
-            int eee = tagtetbottom - ep.Y;
+            int count2 = bottomStop - endPoint.Y;
 
-            for (int i = 0; i < eee; i++)
+            for (int i = 0; i < count2; i++)
             {
-                points.Add(new Point(ep.X, ep.Y + i));
+                points.Add(new Point(endPoint.X, endPoint.Y + i));
             }
 
-            int tt = ep.X - pPoint.X;
+            int count = endPoint.X - pPoint.X;
 
-            for (int i = 0; i < tt; i++)
+            for (int i = 0; i < count; i++)
             {
-                points.Add(new Point(pPoint.X + 1, tagtetbottom));
+                points.Add(new Point(pPoint.X + 1, bottomStop));
             }
 
             // The phase line is drawn first, so the main curve stays on top.
             if (_showPhase)
             {
-                ggg.DrawLines(phcurve_pen, _phasePointList);
+                memGraph.DrawLines(phcurve_pen, _phasePointList);
             }
 
-            ggg.DrawLines(curve_pen, _eqPointList);
+            memGraph.DrawLines(curve_pen, _eqPointList);
 
             // The bitmap and its Graphics are created and disposed on every paint.
             g.DrawImage(bm, _tableLeft + 1, _tableTop);
-            ggg.Dispose();
+            memGraph.Dispose();
             bm.Dispose();
 
         }
@@ -1860,11 +1855,11 @@ namespace WinCtls
 
             int i;
 
-            int d = _formStyle == EqStyle.Fine ? 1 : 2;
+            int rowStep = _formStyle == EqStyle.Fine ? 1 : 2;
 
-            // Starts at d and stops before _decCount, leaving the top and bottom edges to the
-            // frame lines below. In Rough style d is 2, so every second row is skipped.
-            for (i = d; i < _decCount; i += d)
+            // Starts at rowStep and stops before _decCount, leaving the top and bottom edges to
+            // the frame lines below. In Rough style rowStep is 2, so every second row is skipped.
+            for (i = rowStep; i < _decCount; i += rowStep)
             {
                 g.DrawLine(dPen, _tableLeft, _tableTop + OffsetY * i, _tableLeft + TableWidth, _tableTop + OffsetY * i);
             }
@@ -2106,8 +2101,8 @@ namespace WinCtls
                     return;
                 foreach (EqItem item in _eqItems)
                 {
-                    int mm = item.EqIndex % _peqBtnColorList.Count;
-                    item.BackColor = _itemDiffColor ? _peqBtnColorList[mm] : _itemColor;
+                    int colorIndex = item.EqIndex % _peqBtnColorList.Count;
+                    item.BackColor = _itemDiffColor ? _peqBtnColorList[colorIndex] : _itemColor;
 
                 }
 
@@ -2766,12 +2761,12 @@ namespace WinCtls
             // not clamped to MinGain..MaxGain, and an index past the item count throws.
             EqItem item = _eqItems[eqIndex];
 
-            float _diff = Math.Abs(_maxTickGain - _minTickGain);
-            float _diff1 = Math.Abs(_maxTickGain - gain);
+            float tickGainH = Math.Abs(_maxTickGain - _minTickGain);
+            float tickGainG = Math.Abs(_maxTickGain - gain);
 
             RectangleF r = item.Rectangle;
 
-            r.Y = _tableTop + TableHeight * (_diff1 / _diff) - _eqItemSize.Height / 2f - 0.5f;
+            r.Y = _tableTop + TableHeight * (tickGainG / tickGainH) - _eqItemSize.Height / 2f - 0.5f;
 
             _peqList[0][eqIndex].Gain = gain;
 
@@ -2852,10 +2847,10 @@ namespace WinCtls
 
             RectangleF r = item.Rectangle;
 
-            float _diff = Math.Abs(_maxTickGain - _minTickGain);
-            float _diff1 = Math.Abs(_maxTickGain - gain);
+            float tickGainH = Math.Abs(_maxTickGain - _minTickGain);
+            float tickGainG = Math.Abs(_maxTickGain - gain);
 
-            r.Y = _tableTop + TableHeight * (_diff1 / _diff) - _eqItemSize.Height / 2f - 0.5f;
+            r.Y = _tableTop + TableHeight * (tickGainG / tickGainH) - _eqItemSize.Height / 2f - 0.5f;
 
             r.X = _tableLeft + ((float)Math.Log10(fc) - 1) * OffsetX - _eqItemSize.Width / 2f;
 
@@ -2956,17 +2951,17 @@ namespace WinCtls
                     // Entries without a '|' are skipped, and unknown keys are added to _textList.
                     // Example: "Gain|Level: ;LockGain|Hold gain" changes the readout label and
                     // renames the lock menu item.
-                    string[] ss = s.Split('|');
-                    if (ss.Length < 2)
+                    string[] texts = s.Split('|');
+                    if (texts.Length < 2)
                     {
                         continue;
                     }
-                    _textList[ss[0]] = ss[1];
-                    if (ss[0] == "LockGain" || ss[0] == "LockFreq")
+                    _textList[texts[0]] = texts[1];
+                    if (texts[0] == "LockGain" || texts[0] == "LockFreq")
                     {
                         // Menu items are found by the Name set in InlitMenu, which equals the
                         // label key.
-                        CtextMenu.Items[ss[0]].Text = ss[1];
+                        CtextMenu.Items[texts[0]].Text = texts[1];
                     }
 
                 }
