@@ -3,7 +3,7 @@
  * transactional batches without handling exceptions themselves. Every public operation first calls
  * SqlConnect, which creates a missing connection and opens it if needed. Reader rows are then
  * copied into a DataTable: GetDataSchema builds the columns, with optional SelectBox and RowID
- * columns in front, and WirteData fills each row. Failures are caught, their message is stored for
+ * columns in front, and WriteData fills each row. Failures are caught, their message is stored for
  * ErrorMessage, and null or false is returned, while the busy state, use counter and last-use time
  * are updated along the way. The static DbOpt helpers build connection strings and quoted date
  * literals for each supported database type.
@@ -265,7 +265,7 @@ namespace WinCtls
                     while (odr.Read())
                     {
                         DataRow dr = dt.NewRow();
-                        WirteData(dr, odr, i, false,false);
+                        WriteData(dr, odr, i, false,false);
                         bool blgood = true;
                         // A row matches only when every pair in dc equals the column's ToString
                         // text; a key that is not a column throws, which is caught and makes the
@@ -346,7 +346,7 @@ namespace WinCtls
                     while (odr.Read())
                     {
                         DataRow dr = dt.NewRow();
-                        WirteData(dr, odr, i, false, false);
+                        WriteData(dr, odr, i, false, false);
                         bool blgood = true;
                         foreach (KeyValuePair<string, string> kp in dc)
                         {
@@ -418,7 +418,7 @@ namespace WinCtls
                     while (odr.Read())
                     {
                         DataRow dr = dt.NewRow();
-                        WirteData(dr, odr, i, false, false);
+                        WriteData(dr, odr, i, false, false);
                         dt.Rows.Add(dr);
                         break;
                     }
@@ -468,7 +468,7 @@ namespace WinCtls
                     while (odr.Read())
                     {
                         DataRow dr = dt.NewRow();
-                        WirteData(dr, odr, i, false, false);
+                        WriteData(dr, odr, i, false, false);
                         dr_one = dr;
                     }
                     if (dr_one != null)
@@ -503,7 +503,7 @@ namespace WinCtls
         /// <param name="SelectBox">是否添加勾选框</param>
         private void GetDataSchema(DataTable datatable, OleDbDataReader reader,bool SelectBox,bool AddXh)
         {
-            // The extra columns are added before the query columns, checkbox first, and WirteData
+            // The extra columns are added before the query columns, checkbox first, and WriteData
             // depends on exactly this order to shift the data.
             if (SelectBox)
             {
@@ -552,7 +552,7 @@ namespace WinCtls
         /// <param name="reader">OleDbDataReader读取器</param>
         /// <param name="fieldcount">查询的字段数量</param>
         /// <param name="SelectBox">是否添加勾选框</param>
-        private void WirteData(DataRow dr, OleDbDataReader reader, int fieldcount, bool SelectBox, bool AddXh)
+        private void WriteData(DataRow dr, OleDbDataReader reader, int fieldcount, bool SelectBox, bool AddXh)
         {
             // i is the offset of the first query column: 2 when both extra columns exist, 1 when
             // only one does, 0 when neither; with only SelectBox, reader field 0 goes to row
@@ -599,7 +599,7 @@ namespace WinCtls
                     while (odr.Read())
                     {
                         DataRow dr = Spdt.NewRow();
-                        WirteData(dr, odr, i, SelectBox,AddXh);
+                        WriteData(dr, odr, i, SelectBox,AddXh);
                         if (AddXh)
                         {
                             dr["RowID"] = rid;
@@ -669,7 +669,7 @@ namespace WinCtls
                         if (TotalRowNum > (CurrentPage - 1) * PageSize && TotalRowNum <= CurrentPage * PageSize)
                         {
                             DataRow dr = Spdt.NewRow();
-                            WirteData(dr, odr, i, SelectBox,false);
+                            WriteData(dr, odr, i, SelectBox,false);
                             Spdt.Rows.Add(dr);
                         }
                     }
@@ -845,7 +845,7 @@ namespace WinCtls
                         sqlcmd.Transaction = sqltran;
                         for (int i = 0; i < sql.Count; i++)
                         {
-                            sqlcmd.CommandText = sql[i].ToString();
+                            sqlcmd.CommandText = sql[i];
                             // Kept so the error text can name the statement that failed; if Commit
                             // fails, it names the last statement.
                             tsql = sqlcmd.CommandText;
@@ -901,10 +901,9 @@ namespace WinCtls
             DataSet ds = new DataSet();
             for (int i = 0; i < sql.Count; i++ )
             {
-                DataTable dt = new DataTable();
                 // Each ExecSql call reconnects if needed and resets the use counter, which is why
                 // UseTimes ends at 2.
-                dt = ExecSql(sql[i], SelectBox);
+                DataTable dt = ExecSql(sql[i], SelectBox);
                 // A failed statement makes the whole list fail, as ExecSql does: null, with the
                 // reason in ErrorMessage.
                 if (dt == null) { ds = null; break; }

@@ -1,6 +1,6 @@
 /*
  * Gives a window a skinned frame. The outline is cut into a three-by-three grid of PartBase tiles
- * whose sizes are fixed once in InitDefaultSkin and whose positions CaculatePartLocation
+ * whose sizes are fixed once in InitDefaultSkin and whose positions CalculatePartLocation
  * recomputes from the current Width and Height before every paint. OnPaint draws the edge tiles
  * and then the caption buttons, picking each button image from its mouse state. OnResize trims the
  * window to a rounded rectangle. Refresh reloads every tile image under the current
@@ -84,8 +84,7 @@ namespace WinCtls
                 // Sits left of both the close and maximise buttons. At Width 300 this is 300 - 39
                 // - 28 - 28 = 205.
                 int begin = Width - CloseRect.Width - MaxRect.Width - 28;
-                Rectangle rect = new Rectangle(begin, -1, 28, 20);
-                return rect;
+                return new Rectangle(begin, -1, 28, 20);
             }
         }
 
@@ -175,7 +174,7 @@ namespace WinCtls
             Graphics g = e.Graphics;
             // Positions are recomputed on every paint so that tiles follow the current size even
             // if a resize happens without a layout pass.
-            CaculatePartLocation();//计算各个部件的位置
+            CalculatePartLocation();//计算各个部件的位置
 
             //绘制边框
             ImageAttributes imageAttr = new ImageAttributes();
@@ -254,7 +253,7 @@ namespace WinCtls
 
             // Must follow the size assignments, because positions are derived from these widths
             // and heights.
-            CaculatePartLocation();
+            CalculatePartLocation();
 
             //组合图片
             _topLeft.BackgroundBitmap = (Bitmap)AssemblyHelper.GetImage(ControlMess.AppStyle + ".FormFrame.TopLeft.bmp");
@@ -269,7 +268,7 @@ namespace WinCtls
         }
 
         //计算各部件的位置，大小
-        private void CaculatePartLocation()
+        private void CalculatePartLocation()
         {
             //组左上角
             _topLeft.X = 0;
