@@ -2228,7 +2228,7 @@ namespace WinCtls
             if (this.DesignMode)
                 return;
             Point location = e.Location;
-            bool allveiw = false;
+            bool isSelect = false;
             if ((e.Button == MouseButtons.Left))
             {
                 bool peqinside = false;//标记当前控点是否是声道选择数字
@@ -2299,7 +2299,7 @@ namespace WinCtls
                             _isBtnDown = true;
                             p.X = e.X;
                             p.Y = e.Y;
-                            allveiw = true;
+                            isSelect = true;
                         }
                         else
                         {
@@ -2338,7 +2338,7 @@ namespace WinCtls
                             _isBtnDown = true;
                             p.X = e.X;
                             p.Y = e.Y;
-                            allveiw = true;
+                            isSelect = true;
                         }
                         else
                         {
@@ -2347,7 +2347,7 @@ namespace WinCtls
                             this.Invalidate(false);
                         }
                     }
-                    if (allveiw)
+                    if (isSelect)
                     {
                         if (EqPressed != null)
                         {
@@ -2377,7 +2377,7 @@ namespace WinCtls
                                 _isBtnDown = true;
                                 p.X = e.X;
                                 p.Y = e.Y;
-                                allveiw = true;
+                                isSelect = true;
                             }
                             else
                             {
@@ -2386,7 +2386,7 @@ namespace WinCtls
                                 this.Invalidate(false);
                             }
                         }
-                        if (allveiw)
+                        if (isSelect)
                         {
                             if (HLpPressed != null)
                             {
@@ -2413,10 +2413,10 @@ namespace WinCtls
                         _isBtnDown = true;
                         p1.X = e.X;
                         p1.Y = e.Y;
-                        allveiw = true;
+                        isSelect = true;
                     }
                 }
-                if (allveiw)
+                if (isSelect)
                 {
                     if (EqPressed != null)
                     {
@@ -2436,7 +2436,7 @@ namespace WinCtls
             if (this.DesignMode)
                 return;
             Point location = e.Location;
-            bool allveiw = false;
+            bool isSelect = false;
             _isBtnDown = false;
             if (e.Button == MouseButtons.Left)
             {
@@ -2449,7 +2449,7 @@ namespace WinCtls
                             if (item.Rectangle.Contains(location))
                             {
                                 item.MouseState = ControlState.Hover;
-                                allveiw = true;
+                                isSelect = true;
                             }
                             else
                             {
@@ -2461,7 +2461,7 @@ namespace WinCtls
                             if (item.Rectangle.Contains(location))
                             {
                                 item.IsSelect = true;
-                                allveiw = true;
+                                isSelect = true;
                             }
                             else
                             {
@@ -2473,7 +2473,7 @@ namespace WinCtls
                 // EqMouseUp fires when the release is over any visible band. Otherwise HlpMouseUp
                 // fires when it is over any H/L item, and only on that branch is the base handler
                 // called.
-                if (allveiw)
+                if (isSelect)
                 {
                     if (EqMouseUp != null)
                     {
@@ -2485,9 +2485,9 @@ namespace WinCtls
                     foreach (var item in _hlpItems)
                     {
                         if (item.Rectangle.Contains(location))
-                            allveiw = true;
+                            isSelect = true;
                     }
-                    if (allveiw)
+                    if (isSelect)
                     {
                         if (HlpMouseUp != null)
                         {

@@ -2308,7 +2308,7 @@ namespace WinCtls
             if (DesignMode)
                 return;
             Point point = e.Location;
-            bool isselect = false;
+            bool isSelect = false;
 
             if (e.Button == MouseButtons.Left)
             {
@@ -2411,7 +2411,7 @@ namespace WinCtls
                         p.X = e.X;
                         p.Y = e.Y;
 
-                        isselect = true;
+                        isSelect = true;
 
                     }
                     else
@@ -2422,7 +2422,7 @@ namespace WinCtls
                     }
                 }
                 //判断是否选中High/Low控点
-                if (isselect)
+                if (isSelect)
                 {
                     if (EqPressed != null)
                     {
@@ -2458,7 +2458,7 @@ namespace WinCtls
                             p.X = e.X;
                             p.Y = e.Y;
 
-                            isselect = true;
+                            isSelect = true;
                         }
                         else
                         {
@@ -2468,7 +2468,7 @@ namespace WinCtls
                         }
                     }
 
-                    if (isselect)
+                    if (isSelect)
                     {
                         if (HLpPressed != null)
                         {
@@ -2497,11 +2497,11 @@ namespace WinCtls
                         p1.X = e.X;
                         p1.Y = e.Y;
 
-                        isselect = true;
+                        isSelect = true;
                     }
                 }
 
-                if (isselect)
+                if (isSelect)
                 {
                     if (EqPressed != null)
                     {
