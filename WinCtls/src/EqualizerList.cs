@@ -1783,18 +1783,18 @@ namespace WinCtls
 
             // With H/L pairs the main pair is passed with count 2. Otherwise a zeroed two-element
             // array is passed with count 0.
-            int highpass = 0;
+            int hlpCount = 0;
             Hlp[] hlps = new Hlp[2];
             if (this._hLpCount > 0)
             {
                 hlps = _mainHLpList;
-                highpass = 2;
+                hlpCount = 2;
             }
             //按横坐标将每个坐标点纵轴位置求出，得到曲线方程，计算点坐标必须在FilterCurve方法完成后才可获取
-            FilterCurve(_mainPeqList, _showNum, hlps, highpass, ref _yOutList[0], _pixl, _minHz, _maxHz);
+            FilterCurve(_mainPeqList, _showNum, hlps, hlpCount, ref _yOutList[0], _pixl, _minHz, _maxHz);
             if (_showPhase)
             {
-                FilterPhaseCurve(_mainPeqList, _showNum, hlps, highpass, ref _yPhaseOutList[0], _pixl, _minHz, _maxHz);
+                FilterPhaseCurve(_mainPeqList, _showNum, hlps, hlpCount, ref _yPhaseOutList[0], _pixl, _minHz, _maxHz);
             }
             int topStop = Convert.ToInt32(_tableTop);
             int bottomStop = Convert.ToInt32(_tableTop + TableHeight);
@@ -1892,13 +1892,13 @@ namespace WinCtls
                     int index = key;
                     if (_peqList[index] == null)
                         continue;
-                    highpass = 0;
+                    hlpCount = 0;
                     if (_hLpList.ContainsKey(index))
                     {
                         hlps = _hLpList[index];
-                        highpass = 2;
+                        hlpCount = 2;
                     }
-                    FilterCurve(_peqList[index], _showNum, hlps, highpass, ref _yOutList[0], _pixl, _minHz, _maxHz);
+                    FilterCurve(_peqList[index], _showNum, hlps, hlpCount, ref _yOutList[0], _pixl, _minHz, _maxHz);
                     for (int i = 0; i < _pixl; i++)
                     {
                         _eqPointList[i].X = RCO_X + i + buttonleft;
@@ -1925,14 +1925,14 @@ namespace WinCtls
                     int index = key;
                     if (_hLpList[index] == null)
                         continue;
-                    highpass = 0;
+                    hlpCount = 0;
                     if (_hLpList.Count > 0)
                     {
                         hlps = _hLpList[index];
-                        highpass = 2;
+                        hlpCount = 2;
                     }
                     Peq[] nullPeq = new Peq[0];
-                    FilterCurve(nullPeq, 0, hlps, highpass, ref _yOutList[0], _pixl, _minHz, _maxHz);
+                    FilterCurve(nullPeq, 0, hlps, hlpCount, ref _yOutList[0], _pixl, _minHz, _maxHz);
                     for (int i = 0; i < _pixl; i++)
                     {
                         _eqPointList[i].X = RCO_X + i + buttonleft;
